@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.Networking;
+
+public class 惡鯊吼叫 : StateMachineBehaviour {
+    /// <summary>
+    /// Static, so one roar is pending at a time across all sharks sharing this behaviour.
+    /// </summary>
+    public static bool 叫ing = false;
+    UnityEngine.AudioSource mysource;
+    public UnityEngine.AudioClip[] aud = new UnityEngine.AudioClip[6];
+
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        if (!mysource) {
+            mysource = animator.GetComponent<UnityEngine.AudioSource>();
+        }
+        if (!叫ing) {
+            animator.GetComponent<UseTimeCounter>().StartCoroutine(吼叫(animator));
+        }
+
+    }
+
+    public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        // StopCoroutine here gets a fresh enumerator, so it does not stop the roar already
+        // running.
+        animator.GetComponent<UseTimeCounter>().StopCoroutine(吼叫(animator));
+    }
+
+    IEnumerator 吼叫(Animator animator) {
+        叫ing = true;
+        yield return new WaitForSeconds(2f);
+        // The roar plays 2 seconds later only if the shark is not running or turning; 叫ing clears
+        // either way.
+        if (!animator.GetBool("跑步") && !animator.GetBool("左轉") && !animator.GetBool("右轉"))
+            mysource.PlayOneShot(aud[Random.Range(0, 104) % 6]);
+        叫ing = false;
+    }
+}
