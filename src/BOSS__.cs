@@ -44,13 +44,13 @@ public class BOSS登場 : NetworkBehaviour
         劇情Manager.sc.Set運鏡點InfoAnim(3, 0);
         // Sends the command from the server, which then tells every client to play the entrance
         // animation.
-        CallCmddosome();
+        Cmddosome();
     }
 
     [Command]
     void Cmddosome()
     {
-        CallRpcdosome();
+        Rpcdosome();
     }
 
     [ClientRpc]

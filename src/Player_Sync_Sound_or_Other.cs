@@ -10,7 +10,7 @@ public class Player_Sync_Sound_or_Other : NetworkBehaviour
     public AudioSource source;
     public AudioClip[] clip = new AudioClip[0];
 
-    public void PlaySound(int id, float isFirstLate)
+    public void PlaySound(int id, float isFirstLate = 0f)
     {
         if (id >= 0 && id < clip.Length)
             CmdProvidelocalEnbitionToServer(id, isFirstLate);

@@ -164,7 +164,7 @@ public class Player_Sync_障壁 : NetworkBehaviour {
 		}
 		foreach (障礙物Trigger i in 調查君 [KuID].transform.parent.GetComponentsInChildren<障礙物Trigger> ()) {
 			// Unlocks every 障礙物Trigger under the inspection point's parent, not just one trigger.
-			i.NetworkAccess = true;
+			i.Access = true;
 		}
 	}
 		

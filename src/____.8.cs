@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System;
-using OAOCOa;
-using InControl;
 using XInputDotNetPure;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
-using OAOCOa;
 using UnityEngine.UI;
-using InControl;
 using XInputDotNetPure;
 
 /// <summary>

@@ -1,0 +1,157 @@
+// The host's scenes: what the Unity editor's scene files and prefabs would hold, built as objects
+// for the engine stand-in. Scene 0 is the menu, scene 1 the level; the player prefab is spawned by
+// the network manager. Only what the scripts look up is built.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+using UnityStandIn;
+
+public static partial class Scenes
+{
+    public const string LevelName = "Level";
+    public static GameObject PlayerPrefab;
+
+    /// <summary>Resets the engine, registers both scenes and the player prefab, and loads the menu.</summary>
+    public static void Start()
+    {
+        EngineHost.Reset();
+        MainMenuStart.isPostBack = false;
+        NetWorkManager_Custom.單機 = false;
+        NetWorkManager_Custom.DemoVer = false;
+        PlayerPrefab = BuildPlayerPrefab();
+        EngineHost.RegisterScene(0, "Menu", BuildMenu);
+        EngineHost.RegisterScene(1, LevelName, BuildLevel);
+        EngineHost.LoadScene(0);
+    }
+
+    // ---- small builders ----
+    public static GameObject Obj(GameObject parent, string name, params Type[] components)
+    {
+        return EngineHost.Child(parent, name, components);
+    }
+
+    public static GameObject UI(GameObject parent, string name, params Type[] components)
+    {
+        return EngineHost.Child(parent, name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
+    }
+
+    /// <summary>A menu button as the scripts expect it: Image, Animator, Button, MainMenuEventTriggerCtrl, highlight image as child 0.</summary>
+    public static GameObject MenuButton(GameObject parent, string name, int group = 0, bool withButton = true)
+    {
+        GameObject b = UI(parent, name, typeof(Image), typeof(Animator));
+        UI(b, "Highlighted", typeof(Image));
+        if (withButton) b.AddComponent<Button>();
+        b.AddComponent<MainMenuEventTriggerCtrl>().GroupID = group;
+        return b;
+    }
+
+    public static T Get<T>(string path) where T : Component
+    {
+        GameObject g = GameObject.Find(path);
+        return g == null ? null : g.GetComponent<T>();
+    }
+
+    /// <summary>What the event system does for a pointer click: the trigger's enter and click, then the button's onClick.</summary>
+    public static void Click(GameObject target)
+    {
+        foreach (MainMenuEventTriggerCtrl c in target.GetComponents<MainMenuEventTriggerCtrl>())
+        {
+            EngineHost.Call(c, "OnPointerEnter", new object[] { null });
+            EngineHost.Call(c, "OnPointerClick", new object[] { null });
+        }
+        Button b = target.GetComponent<Button>();
+        if (b != null && b.isActiveAndEnabled && b.interactable) b.onClick.Invoke();
+    }
+
+    static AudioClip[] Clips(int n)
+    {
+        return Enumerable.Range(0, n).Select(i => new AudioClip { name = "UISd" + i }).ToArray();
+    }
+
+    // ---- scene 0: the menu ----
+    static void BuildMenu()
+    {
+        GameObject canvas = UI(null, "MenuCanvas", typeof(Canvas));
+        GameObject ui1 = UI(canvas, "UI1", typeof(Image), typeof(Animator));
+        UI(ui1, "透明遮罩", typeof(Image));
+        GameObject single = MenuButton(ui1, "單人模式");
+        GameObject online = MenuButton(ui1, "連線模式");
+        GameObject sub1 = UI(online, "子UI_1");
+        GameObject internet = MenuButton(sub1, "網際網路", 1);
+        GameObject wait = MenuButton(sub1, "等待連線", 1);
+        GameObject join = MenuButton(sub1, "連接房間", 1);
+        GameObject back1 = MenuButton(sub1, "返回", 1);
+        GameObject sub2 = UI(online, "子UI_2_輸入IP");
+        GameObject ipField = UI(sub2, "請輸入IP", typeof(Image));
+        UI(ipField, "Text", typeof(Text));
+        GameObject ok = MenuButton(sub2, "確定", 2);
+        GameObject back2 = MenuButton(sub2, "返回", 2);
+        sub2.SetActive(false);
+        MenuButton(ui1, "遊戲設定", 0, false);
+        GameObject quit = MenuButton(ui1, "離開遊戲");
+
+        GameObject settings = UI(canvas, "設定選單");
+        GameObject sizes = UI(settings, "Label_視窗大小");
+        GameObject back3 = null;
+        foreach (string n in new[] { "Btn_全螢幕", "Btn_1366x768", "Btn_1280x720" })
+            MenuButton(sizes, n, 5).AddComponent<ReturnMyName>();
+        GameObject volumes = UI(settings, "Label_音量大小");
+        foreach (string n in new[] { "背景音", "特效音" })
+        {
+            GameObject bar = UI(UI(volumes, n), "Scrollbar", typeof(Scrollbar));
+            var m = bar.AddComponent<SoundAndMusicManager>();
+            m.配音種類F = 配音種類.管理者; m.管理種類F = 管理種類.Scrollbar;
+        }
+        GameObject sens = UI(settings, "Label_鏡頭靈敏度");
+        foreach (string n in new[] { "滑鼠", "搖桿" })
+        {
+            var m = UI(UI(sens, n), "Scrollbar", typeof(Scrollbar)).AddComponent<SoundAndMusicManager>();
+            m.配音種類F = 配音種類.管理者; m.管理種類F = 管理種類.Scrollbar;
+        }
+        back3 = MenuButton(settings, "返回", 6);
+        settings.AddComponent<設定選單>();
+        settings.SetActive(false);
+
+        UI(canvas, "請按任意鍵開始遊戲", typeof(Text));
+        GameObject black = UI(canvas, "黑頻", typeof(Image), typeof(Animator));
+        GameObject banner = UI(canvas, "Banner", typeof(Image), typeof(Animator));
+        GameObject bk = UI(canvas, "bk", typeof(Image), typeof(Animator));
+        GameObject connect = UI(canvas, "ConnectState", typeof(Image), typeof(Animator));
+        connect.GetComponent<Animator>().enabled = false;
+        foreach (GameObject g in new[] { black, banner, bk }) g.GetComponent<Animator>().enabled = false;
+        black.GetComponent<Image>().enabled = false;
+
+        var menu = canvas.AddComponent<MainMenuStart>();
+        menu.UISd = Clips(5);
+        menu.黑頻UI = black.GetComponent<Animator>();
+        menu.Banner = banner.GetComponent<Animator>();
+        menu.bk = bk.GetComponent<Animator>();
+        menu.設定選單 = settings;
+        menu.子UI_1 = sub1;
+        menu.子UI_2 = sub2;
+        menu.ConnectState = connect.GetComponent<Animator>();
+
+        Obj(null, "SoundPlayer", typeof(AudioSource), typeof(AudioListener));
+        Obj(null, "場景");
+
+        Button[] buttons = new[] { single, online, internet, wait, join, back1, ok, back2, back3, quit }
+            .Select(g => g.GetComponent<Button>() ?? g.AddComponent<Button>()).ToArray();
+        GameObject cam = Obj(null, "Main Camera", typeof(Camera));
+        cam.tag = "MainCamera";
+        var tmp = cam.AddComponent<NtMgrObjTmp>();
+        tmp.黑頻 = black; tmp.UI1 = ui1; tmp.UI2 = sub1; tmp.UI3 = sub2; tmp.UI4 = settings;
+        tmp.bt = buttons;
+
+        if (NetworkManager.singleton == null)
+        {
+            GameObject mgr = Obj(null, "NetworkManager");
+            mgr.tag = "NtMgr";
+            var nm = mgr.AddComponent<NetWorkManager_Custom>();
+            nm.bt = new Button[10];
+            nm.playerPrefab = PlayerPrefab;
+            nm.onlineScene = LevelName;
+        }
+    }
+}

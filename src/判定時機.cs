@@ -1,0 +1,6 @@
+public enum 判定時機
+{
+    Enter,
+    Exit,
+    ResetAll
+}

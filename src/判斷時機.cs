@@ -1,0 +1,5 @@
+public enum 判斷時機
+{
+    Enter,
+    Exit
+}

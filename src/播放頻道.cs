@@ -1,0 +1,5 @@
+public enum 播放頻道
+{
+    Sprite,
+    Materials
+}

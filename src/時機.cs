@@ -1,0 +1,5 @@
+public enum 時機
+{
+    Enter,
+    Exit
+}

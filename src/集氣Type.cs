@@ -1,0 +1,6 @@
+public enum 集氣Type
+{
+    Start,
+    Stop,
+    Reset
+}
