@@ -67,7 +67,27 @@ public static partial class Scenes
 
     static AudioClip[] Clips(int n)
     {
-        return Enumerable.Range(0, n).Select(i => new AudioClip { name = "UISd" + i }).ToArray();
+        return Enumerable.Range(0, n).Select(i => AudioClip.Create("UISd" + i, 4410, 1, 44100, false)).ToArray();
+    }
+
+    /// <summary>The settings panel (設定選單): resolution buttons, volume and sensitivity scrollbars, a back button.</summary>
+    static GameObject SettingsPanel(GameObject parent, out GameObject back)
+    {
+        GameObject settings = UI(parent, "設定選單");
+        GameObject sizes = UI(settings, "Label_視窗大小");
+        foreach (string n in new[] { "Btn_全螢幕", "Btn_1366x768", "Btn_1280x720" })
+            MenuButton(sizes, n, 5).AddComponent<ReturnMyName>();
+        GameObject volumes = UI(settings, "Label_音量大小");
+        GameObject sens = UI(settings, "Label_鏡頭靈敏度");
+        foreach (string n in new[] { "背景音", "特效音", "滑鼠", "搖桿" })
+        {
+            var m = UI(UI(n.Length == 3 ? volumes : sens, n), "Scrollbar", typeof(Scrollbar)).AddComponent<SoundAndMusicManager>();
+            m.配音種類F = 配音種類.管理者; m.管理種類F = 管理種類.Scrollbar;
+        }
+        back = MenuButton(settings, "返回", 6);
+        settings.AddComponent<設定選單>();
+        settings.SetActive(false);
+        return settings;
     }
 
     // ---- scene 0: the menu ----
@@ -92,27 +112,8 @@ public static partial class Scenes
         MenuButton(ui1, "遊戲設定", 0, false);
         GameObject quit = MenuButton(ui1, "離開遊戲");
 
-        GameObject settings = UI(canvas, "設定選單");
-        GameObject sizes = UI(settings, "Label_視窗大小");
-        GameObject back3 = null;
-        foreach (string n in new[] { "Btn_全螢幕", "Btn_1366x768", "Btn_1280x720" })
-            MenuButton(sizes, n, 5).AddComponent<ReturnMyName>();
-        GameObject volumes = UI(settings, "Label_音量大小");
-        foreach (string n in new[] { "背景音", "特效音" })
-        {
-            GameObject bar = UI(UI(volumes, n), "Scrollbar", typeof(Scrollbar));
-            var m = bar.AddComponent<SoundAndMusicManager>();
-            m.配音種類F = 配音種類.管理者; m.管理種類F = 管理種類.Scrollbar;
-        }
-        GameObject sens = UI(settings, "Label_鏡頭靈敏度");
-        foreach (string n in new[] { "滑鼠", "搖桿" })
-        {
-            var m = UI(UI(sens, n), "Scrollbar", typeof(Scrollbar)).AddComponent<SoundAndMusicManager>();
-            m.配音種類F = 配音種類.管理者; m.管理種類F = 管理種類.Scrollbar;
-        }
-        back3 = MenuButton(settings, "返回", 6);
-        settings.AddComponent<設定選單>();
-        settings.SetActive(false);
+        GameObject back3;
+        GameObject settings = SettingsPanel(canvas, out back3);
 
         UI(canvas, "請按任意鍵開始遊戲", typeof(Text));
         GameObject black = UI(canvas, "黑頻", typeof(Image), typeof(Animator));

@@ -1,0 +1,113 @@
+// The player prefab, as the network manager's playerPrefab (gaps.md §6 layout): P-root (tag Player)
+// → 主角Camera, 攝影機追蹤_target, P-move (tag PlayerTarget, inactive until the match starts)
+// → P-body → P-anim (the player's Animator).
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using UnityStandIn;
+using XftWeapon;
+
+public static partial class Scenes
+{
+    static GameObject Effect(string name)
+    {
+        GameObject e = EngineHost.NewPrefab(name);
+        e.AddComponent<ParticleSystem>();
+        return e;
+    }
+
+    static GameObject BuildPlayerPrefab()
+    {
+        GameObject root = EngineHost.NewPrefab("Player");
+        root.tag = "Player";
+        root.AddComponent<NetworkIdentity>();
+
+        GameObject cam = Obj(root, "主角Camera", typeof(Camera), typeof(AudioListener), typeof(GlobalFog), typeof(CameraMotionBlur));
+        cam.GetComponent<CameraMotionBlur>().enabled = false;
+        GameObject camTarget = Obj(root, "攝影機追蹤_target", typeof(FollowTransform));
+        var follow = cam.AddComponent<SmoothFolow>();
+        follow.target = camTarget.transform;
+        cam.AddComponent<鏡頭腳本控制>();
+        cam.AddComponent<CamEpForRect>();
+        cam.SetActive(false);
+
+        GameObject move = Obj(root, "P-move", typeof(CharacterController), typeof(CapsuleCollider));
+        move.tag = "PlayerTarget";
+        move.GetComponent<CapsuleCollider>().isTrigger = true;
+        camTarget.GetComponent<FollowTransform>().target = move.transform;
+        camTarget.GetComponent<FollowTransform>().position_Follow = true;
+        GameObject body = Obj(move, "P-body", typeof(CapsuleCollider));
+        Obj(body, "ShadowTag");
+        GameObject anim = Obj(body, "P-anim", typeof(Animator), typeof(UseTimeCounter), typeof(AudioSource));
+        Obj(anim, "產生跑步Eff", typeof(ParticleSystem), typeof(產生跑步eff));
+        GameObject dower = Obj(anim, "Dower");
+        Obj(anim, "4combo石頭產生點", typeof(ParticleSystem), typeof(產生石頭));
+        GameObject weapon = Obj(anim, "Weapon", typeof(Animator));
+        GameObject trail = Obj(weapon, "刀軌", typeof(TrailRenderer));
+        Obj(trail, "軌1", typeof(TrailRenderer));
+        Obj(trail, "軌2", typeof(TrailRenderer));
+        GameObject newTrail = Obj(weapon, "新刀軌", typeof(XWeaponTrail));
+        newTrail.GetComponent<XWeaponTrail>().enabled = false;
+
+        GameObject ui = UI(move, "Cav主角UI相關", typeof(Canvas));
+        GameObject hpAbout = UI(ui, "HP About");
+        GameObject hp = UI(hpAbout, "HP", typeof(Image));
+        GameObject mpAbout = UI(ui, "MP About");
+        GameObject mp = UI(mpAbout, "MP", typeof(Image));
+        Obj(move, "人物combo成功Eff", typeof(ParticleSystem));
+        Obj(move, "FollowTag", typeof(AudioSource));
+        Obj(move, "AtkPoint").tag = "AtkPoint";
+
+        var charMove = move.AddComponent<CharMove>();
+        charMove.主角Cam = cam.GetComponent<Camera>();
+        charMove.攝影機追蹤Targect = camTarget;
+        charMove.主角_Anim = anim.GetComponent<Animator>();
+        charMove.smoothfw = follow;
+        move.AddComponent<comboEff>();
+        move.AddComponent<AudioListener>();
+        move.SetActive(false);
+
+        var animScript = anim.AddComponent<主角_Animator>();
+        animScript.Mp = mp.GetComponent<Image>();
+        animScript.鐮刀軌跡 = trail.transform;
+        animScript.武器_Anim = weapon.GetComponent<Animator>();
+
+        var init = root.AddComponent<遊戲初始化>();
+        init.主角anim = anim.GetComponent<Animator>();
+        init.Charmov = charMove;
+        init.主角Cam = cam;
+        init.解謎ing = Obj(root, "解謎ing");
+        init.解謎ing.SetActive(false);
+        init.comboEffs = Enumerable.Range(0, 5).Select(i => Effect("comboEff" + i)).ToArray();
+        init.火焰軌跡 = Obj(weapon, "火焰軌跡", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        init.集氣法陣 = Obj(root, "集氣法陣", typeof(ParticleSystem));
+        init.集氣法陣.SetActive(false);
+
+        var value = root.AddComponent<Player_Sync_Value>();
+        value.Hp = hp.GetComponent<Image>();
+        value.Mp = mp.GetComponent<Image>();
+        value.Helperenable = new[] { trail, trail };
+        value.lateEffPlayObj = Enumerable.Range(0, 4).Select(i => Effect("lateEff" + i)).ToArray();
+        var sound = root.AddComponent<Player_Sync_Sound_or_Other>();
+        sound.source = root.AddComponent<AudioSource>();
+        sound.clip = Enumerable.Range(0, 20).Select(i => AudioClip.Create("playerSd" + i, 4410, 1, 44100, false)).ToArray();
+        var enable = root.AddComponent<Player_Sync_Enable>();
+        enable.effObjs = Enumerable.Range(0, 6).Select(i => Effect("eff" + i)).ToArray();
+        enable.新刀軌 = newTrail.GetComponent<XWeaponTrail>();
+        root.AddComponent<Player_Sync_障壁>();
+        root.AddComponent<UI_SyncMessage>();
+        var pos = root.AddComponent<Pllayer_Sync_Position>();
+        Transform[] points = { move.transform, body.transform, anim.transform, camTarget.transform, cam.transform, weapon.transform, trail.transform, dower.transform, newTrail.transform };
+        for (int i = 0; i < points.Length; i++) SetPrivate(pos, i == 0 ? "myTransform" : "myTransform" + i, points[i]);
+        SetPrivate(pos, "刀軌", trail.GetComponent<TrailRenderer>());
+        return root;
+    }
+
+    /// <summary>Sets a [SerializeField] private field, as the inspector does.</summary>
+    public static void SetPrivate(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+    }
+}
