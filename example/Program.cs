@@ -10,6 +10,13 @@ public static class Program
     public static int Main()
     {
         Scenes.Start();
+        Run();
+        return LocalPlayer() != null ? 0 : 1;
+    }
+
+    /// <summary>Title → single player → the local player spawned in the level, printing each step.</summary>
+    public static bool Run()
+    {
         Console.WriteLine("Menu loaded: level " + EngineHost.LoadedLevel);
         EngineHost.StepSeconds(2.5f);
         EngineHost.TapKey(KeyCode.Space);
@@ -22,8 +29,11 @@ public static class Program
         Console.WriteLine("Host: " + NetworkServer.active + " at " + nm.networkAddress + ":" + nm.networkPort + ", level " + EngineHost.LoadedLevel);
         遊戲初始化 player = LocalPlayer();
         Console.WriteLine(spawned ? "Local player spawned: " + player.name + ", animator tagged " + player.主角anim.tag : "No local player");
+        Scenes.Click(GameObject.Find("GameUI/選角介面/UIGroup/準備完成"));
+        bool started = EngineHost.StepUntil(() => player != null && player.Charmov.gameObject.activeInHierarchy, 600);
+        Console.WriteLine(started ? "READY: match started, CharMove on" : "Match did not start");
         foreach (string e in EngineHost.Errors) Console.WriteLine("engine error: " + e.Split('\n')[0]);
-        return spawned ? 0 : 1;
+        return spawned;
     }
 
     /// <summary>The spawned local player: its animator object is tagged PlayerAnimator (it stays inactive until the match starts).</summary>

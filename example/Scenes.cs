@@ -156,3 +156,32 @@ public static partial class Scenes
         }
     }
 }
+
+public static partial class Scenes
+{
+    /// <summary>Starts a single-player game as the example does and steps until the local player is spawned.</summary>
+    public static 遊戲初始化 StartSinglePlayer()
+    {
+        Start();
+        EngineHost.StepSeconds(2.5f);
+        EngineHost.TapKey(KeyCode.Space);
+        EngineHost.StepSeconds(2f);
+        Click(GameObject.Find("MenuCanvas/UI1/單人模式"));
+        EngineHost.StepUntil(() => Program.LocalPlayer() != null, 600);
+        return Program.LocalPlayer();
+    }
+
+    /// <summary>In the lobby: READY, then steps until the match has started (the player's CharMove and camera on).</summary>
+    public static 遊戲初始化 StartMatch()
+    {
+        遊戲初始化 player = StartSinglePlayer();
+        EngineHost.StepSeconds(0.5f);
+        Click(GameObject.Find("GameUI/選角介面/UIGroup/準備完成"));
+        EngineHost.StepUntil(() => player.Charmov.gameObject.activeInHierarchy && player.主角Cam.activeInHierarchy, 600);
+        EngineHost.StepSeconds(1f);
+        // 選擇角色.FixedUpdate reads Sync_SumState's Text for the few frames after the lobby is hidden
+        // and before it is disabled, and throws there (as it does in the engine); start counting after that.
+        EngineHost.Errors.Clear();
+        return player;
+    }
+}
