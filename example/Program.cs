@@ -1,6 +1,7 @@
 // The example host: starts the game as the Unity player would, passes the title, clicks single
 // player and steps frames until the local player stands in the level.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityStandIn;
@@ -10,11 +11,11 @@ public static class Program
     public static int Main()
     {
         Scenes.Start();
-        Run();
-        return LocalPlayer() != null ? 0 : 1;
+        return Run() ? 0 : 1;
     }
 
-    /// <summary>Title → single player → the local player spawned in the level, printing each step.</summary>
+    /// <summary>Title → single player → the local player spawned in the level → READY → leaving from the
+    /// pause menu, printing each step; true when the local player was spawned.</summary>
     public static bool Run()
     {
         Console.WriteLine("Menu loaded: level " + EngineHost.LoadedLevel);
@@ -32,7 +33,17 @@ public static class Program
         Scenes.Click(GameObject.Find("GameUI/選角介面/UIGroup/準備完成"));
         bool started = EngineHost.StepUntil(() => player != null && player.Charmov.gameObject.activeInHierarchy, 600);
         Console.WriteLine(started ? "READY: match started, CharMove on" : "Match did not start");
-        foreach (string e in EngineHost.Errors) Console.WriteLine("engine error: " + e.Split('\n')[0]);
+        EngineHost.StepSeconds(1f);
+        EngineHost.TapButton("Cancel");
+        EngineHost.Step();
+        Scenes.Click(GameObject.Find("GameUI/離開"));
+        EngineHost.StepSeconds(1f);
+        GameObject title = GameObject.Find("MenuCanvas/請按任意鍵開始遊戲");
+        Console.WriteLine("Paused and left: host " + (NetworkServer.active ? "running" : "stopped") + ", level " + EngineHost.LoadedLevel
+            + (title != null && !title.GetComponent<UnityEngine.UI.Text>().enabled ? ", menu without the title" : ""));
+        // Each distinct error once, with where it was raised and how often.
+        foreach (var e in EngineHost.Errors.GroupBy(x => string.Join(" ", x.Split('\n').Take(2).Select(l => l.Trim()))))
+            Console.WriteLine("engine error" + (e.Count() > 1 ? " (x" + e.Count() + ")" : "") + ": " + e.Key);
         return spawned;
     }
 

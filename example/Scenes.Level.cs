@@ -45,7 +45,7 @@ public static partial class Scenes
         UI(gameUI, "GamingMessage", typeof(Text));
         UI(gameUI, "AutoFollowCamModeUIForMonSter", typeof(Image), typeof(a_2DUItoCameraPosAndSizeMacher));
         GameObject back;
-        GameObject settings = SettingsPanel(gameUI, out back);
+        GameObject settings = SettingsPanel(gameUI, 4, out back);
 
         var menu = gameUI.AddComponent<MainMenuStart>();
         menu.levellock = true;
@@ -66,6 +66,7 @@ public static partial class Scenes
         choose.BGMPlayer = bgm; choose.節奏系統 = rhythm; choose.Map = map; choose.遊戲中UI = inGame;
         choose.投射人物Cam = previewCam.AddComponent<SmoothFolow>();
         choose.FollowTag = followTag.GetComponent<GUIText>();
+        choose.FinishSprite = Sprite.Create(new Texture2D(4, 4) { name = "準備完成" }, new Rect(0, 0, 4, 4), Vector2.zero);
         lobby.AddComponent<CursorCtrl>();
 
         Obj(null, "GameStartSetting", typeof(GameStartSetting));

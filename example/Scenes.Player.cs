@@ -39,12 +39,23 @@ public static partial class Scenes
         camTarget.GetComponent<FollowTransform>().target = move.transform;
         camTarget.GetComponent<FollowTransform>().position_Follow = true;
         GameObject body = Obj(move, "P-body", typeof(CapsuleCollider));
-        Obj(body, "ShadowTag");
+        // P-anim is P-body's child(0): hit boxes, pickups and the water test the PlayerAnimator tag there.
         GameObject anim = Obj(body, "P-anim", typeof(Animator), typeof(UseTimeCounter), typeof(AudioSource));
+        Obj(body, "ShadowTag");
         Obj(anim, "產生跑步Eff", typeof(ParticleSystem), typeof(產生跑步eff));
         GameObject dower = Obj(anim, "Dower");
         Obj(anim, "4combo石頭產生點", typeof(ParticleSystem), typeof(產生石頭));
         GameObject weapon = Obj(anim, "Weapon", typeof(Animator));
+        weapon.GetComponent<Animator>().AddParameter("槍模式", AnimatorControllerParameterType.Bool);
+        GameObject glow = Obj(weapon, "刀發亮", typeof(Animator));
+        glow.GetComponent<Animator>().AddParameter("拔刀", AnimatorControllerParameterType.Bool);
+        // The character's skinned mesh, whose afterimages Add殘影效果 leaves.
+        GameObject skin = Obj(anim, "Body", typeof(SkinnedMeshRenderer));
+        var bodyMesh = new Mesh();
+        bodyMesh.vertices = new[] { Vector3.zero, Vector3.up, Vector3.right };
+        skin.GetComponent<SkinnedMeshRenderer>().sharedMesh = bodyMesh;
+        skin.GetComponent<SkinnedMeshRenderer>().material = new Material(Shader.Find("Standard"));
+        skin.AddComponent<Add殘影效果>();
         GameObject trail = Obj(weapon, "刀軌", typeof(TrailRenderer));
         Obj(trail, "軌1", typeof(TrailRenderer));
         Obj(trail, "軌2", typeof(TrailRenderer));
@@ -69,6 +80,14 @@ public static partial class Scenes
         move.AddComponent<AudioListener>();
         move.SetActive(false);
 
+        // The parameters of the player's animator controller (gaps.md §6).
+        Animator animator = anim.GetComponent<Animator>();
+        foreach (string f in new[] { "速度", "combo", "comboState", "comboClickWaitTime" })
+            animator.AddParameter(f, AnimatorControllerParameterType.Float);
+        foreach (string b in new[] { "拔刀", "在拔收刀", "防禦", "防禦被打", "被打", "被打等待起身", "死亡ing", "死亡等待起身", "翻滾", "翻滾ing",
+                                     "轉轉", "跳1開關", "跳2開關", "跳攻1", "Skill2集氣ing", "Skill3集氣ing", "Skill2集氣Up", "鏡頭跟隨ing" })
+            animator.AddParameter(b, AnimatorControllerParameterType.Bool);
+        animator.AddParameter("被打僵", AnimatorControllerParameterType.Trigger);
         var animScript = anim.AddComponent<主角_Animator>();
         animScript.Mp = mp.GetComponent<Image>();
         animScript.鐮刀軌跡 = trail.transform;
@@ -82,6 +101,8 @@ public static partial class Scenes
         init.解謎ing.SetActive(false);
         init.comboEffs = Enumerable.Range(0, 5).Select(i => Effect("comboEff" + i)).ToArray();
         init.火焰軌跡 = Obj(weapon, "火焰軌跡", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        var fire = init.火焰軌跡.emission;
+        fire.enabled = false;   // lit only by FireTrailEmission states
         init.集氣法陣 = Obj(root, "集氣法陣", typeof(ParticleSystem));
         init.集氣法陣.SetActive(false);
 
@@ -92,7 +113,8 @@ public static partial class Scenes
         value.lateEffPlayObj = Enumerable.Range(0, 4).Select(i => Effect("lateEff" + i)).ToArray();
         var sound = root.AddComponent<Player_Sync_Sound_or_Other>();
         sound.source = root.AddComponent<AudioSource>();
-        sound.clip = Enumerable.Range(0, 20).Select(i => AudioClip.Create("playerSd" + i, 4410, 1, 44100, false)).ToArray();
+        sound.Knife發亮 = glow.GetComponent<Animator>();
+        sound.clip = Enumerable.Range(0, 24).Select(i => AudioClip.Create("playerSd" + i, 4410, 1, 44100, false)).ToArray();
         var enable = root.AddComponent<Player_Sync_Enable>();
         enable.effObjs = Enumerable.Range(0, 6).Select(i => Effect("eff" + i)).ToArray();
         enable.新刀軌 = newTrail.GetComponent<XWeaponTrail>();

@@ -14,13 +14,10 @@ public class GameDetalMessage : MonoBehaviour
     {
         // Launches the memory helper from Resources unless a process with that name is already
         // running.
-        Process[] processLists = System.Diagnostics.Process.GetProcesses();
-        foreach (Process item in processLists)
+        // By name: reading ProcessName of a process that exits meanwhile throws.
+        if (Process.GetProcessesByName("反叛的業火Memory管理工具").Length > 0)
         {
-            if (item.ProcessName == "反叛的業火Memory管理工具")
-            {
-                return;
-            }
+            return;
         }
         string memoryHelp = "反叛的業火Memory管理工具.exe";
         string root = Application.dataPath + "/Resources/";

@@ -44,6 +44,10 @@ public class NetWorkManager_Custom : UnityEngine.Networking.NetworkManager
         {
             loaded = false;
             攻擊判定Ver2.攻擊判定V2開關 = false;
+            // The next game must not start paused (left from the pause menu) nor with the last
+            // game's monster counts (the plaza barrier would take them as monsters cleared).
+            遊戲初始化.Pusing = false;
+            GameStartSetting.MonSterCount_1_Count = GameStartSetting.MonSterCount_2_Count = GameStartSetting.MonSterCount_3_Count = GameStartSetting.MonSterCount_4_Count = 0;
             TimeTmp = 0;
             OneFind = false;
             StartCoroutine(loadButtonFix());

@@ -19,7 +19,8 @@ public class SuChaBuiltChange : MonoBehaviour
         }
         rens = GetComponentsInChildren<Renderer>();
         // Adds one prefab copy per existing child, matching its local transform.
-        for (int i = 0; i < transform.childCount; i++)
+        int n = transform.childCount;
+        for (int i = 0; i < n; i++)
         {
             Transform temp = transform.GetChild(i);
             GameObject newObj = Instantiate(prefab) as GameObject;

@@ -90,9 +90,7 @@ public class Tool_小路燈LightAndFlareLOD : MonoBehaviour {
 	IEnumerator SetLightsFade () {
 		while (true) {
 yield return new WaitForSeconds(0f);
-			// When the difference is under 20 it is divided by 20 and then by 20 again, so the
-			// loop only ends once the camera is 20 or more units inside LODdistance[0].
-			float 基底=LODdistance[0]-fadeDistance>=20? 20:(LODdistance[0]-fadeDistance)/20;
+			float 基底=LODdistance[0]-fadeDistance>=20? 20:(LODdistance[0]-fadeDistance);
 			float rate=FadeCurve.Evaluate(基底/20);
 				if (發亮.material.HasProperty("_EmissionColor")) {
 				  發亮.material.SetFloat("_EmissionColor",2*rate);

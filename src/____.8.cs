@@ -180,9 +180,7 @@ public class 開始解謎 : MonoBehaviour
                 }
             }
 
-            // && binds tighter than ||, so a key1 press starts the window even while checkCK or
-            // LockSW is set.
-            if (Input.GetKeyDown(key1[Number]) || Input.GetKeyDown(key2[Number]) && !checkCK && !LockSW)
+            if ((Input.GetKeyDown(key1[Number]) || Input.GetKeyDown(key2[Number])) && !checkCK && !LockSW)
             {
                 if (Input.GetKeyDown(key1[Number]))
                 {
@@ -197,7 +195,7 @@ public class 開始解謎 : MonoBehaviour
                 StartCoroutine(KetCheckTwoKeyCheck());
 
             }
-            if (checkCK && !LockSW)
+            else if (checkCK && !LockSW)
             {
                 if (Input.GetKeyDown(keycodeTmp))
                 {

@@ -291,15 +291,15 @@ public class 字幕打字機 : NetworkBehaviour {
 
 				for(int ii=nowStartrange;ii<nowEndrange;ii++)
 				{
-					if(chs[i].ToString()=="{")
+					if(chs[i+1].ToString()=="{")
 					{
-						string words=chs[i+1].ToString()+chs[i+2].ToString()+chs[i+3].ToString();
+						string words=chs[i+2].ToString()+chs[i+3].ToString()+chs[i+4].ToString();
 			
 						float latFloat=float.Parse(words);
 
 						yield return new WaitForSeconds(latFloat);
 
-						i+=4;
+						i+=5; ii+=4;
 					}
 					else
 					{
@@ -380,6 +380,7 @@ public class 字幕打字機 : NetworkBehaviour {
 			{
 				repratBool[i]=false;
 			}
+			boolcount=0;
 		}
 	}
 

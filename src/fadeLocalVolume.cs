@@ -15,10 +15,7 @@ public class fadeLocalVolume : MonoBehaviour {
 	void Update () {
 		
 		if (Myaudiosouce!=null) {
-			Myaudiosouce.volume=Mathf.Lerp(Myaudiosouce.volume,isfading?1:0,Time.deltaTime*5); 
-			// Multiplying after the lerp feeds the scaled value into the next frame's lerp, so a
-			// global volume below 1 pulls the volume down over time.
-			Myaudiosouce.volume=Myaudiosouce.volume*SoundAndMusicManager.效果音Volume;
+			Myaudiosouce.volume=Mathf.Lerp(Myaudiosouce.volume,isfading?SoundAndMusicManager.效果音Volume:0,Time.deltaTime*5); 
 		}
 		
 

@@ -41,8 +41,8 @@ public class 劇情Manager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Types line clipID of dialogue script useScID at speed characters per second, then closes
-    /// the box. 打字ing stays true until the line is done.
+    /// Types line clipID of dialogue script useScID at speed characters per second, waits for a
+    /// click, then closes the box. 打字ing stays true until the line is done.
     /// </summary>
     public IEnumerator 打字系統單行(int useScID, int clipID, int speed)
     {
@@ -56,6 +56,11 @@ public class 劇情Manager : MonoBehaviour {
 
         yield return new WaitForSeconds(0.5f);
         while (字幕打字機.sc.打字ing)
+        {
+            yield return new WaitForSeconds(0);
+        }
+        // As 開始選單Script.打字系統: the typed line stays until a left click or Joy X.
+        while (!Input.GetMouseButtonDown(0) && !Input.GetButtonDown("Joy X"))
         {
             yield return new WaitForSeconds(0);
         }

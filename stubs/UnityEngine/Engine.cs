@@ -24,6 +24,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, int> sceneNames = new Dictionary<string, int>();
         internal static int loadedLevel;
         internal static int pendingLoad = -1;
+        static bool anyLoaded;
         internal static event Action<int> LevelLoaded;
         internal static readonly List<string> errors = new List<string>();
         internal static readonly List<Animator> animators = new List<Animator>();
@@ -34,7 +35,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
             foreach (Component c in behaviours) c.destroyed = true;
             objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); destroys.Clear();
-            deferred.Clear(); deferDepth = 0; scenes.Clear(); sceneNames.Clear(); loadedLevel = 0; pendingLoad = -1;
+            deferred.Clear(); deferDepth = 0; scenes.Clear(); sceneNames.Clear(); loadedLevel = 0; pendingLoad = -1; anyLoaded = false;
             LevelLoaded = null; errors.Clear(); animators.Clear();
         }
 
@@ -365,8 +366,12 @@ namespace UnityEngine
             BeginDefer();
             try { if (scenes.TryGetValue(level, out build)) build(); }
             finally { EndDefer(); }
-            foreach (MonoBehaviour mb in Live().ToArray())
-                if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnLevelWasLoaded", level);
+            // Unity sends OnLevelWasLoaded after a load, not for the first scene the player opens.
+            bool first = !anyLoaded;
+            anyLoaded = true;
+            if (!first)
+                foreach (MonoBehaviour mb in Live().ToArray())
+                    if (mb.awoken && mb.go.activeInHierarchy) Call(mb, "OnLevelWasLoaded", level);
             if (LevelLoaded != null) LevelLoaded(level);
         }
 

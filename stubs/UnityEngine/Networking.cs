@@ -459,7 +459,7 @@ namespace UnityEngine.Networking
         }
 
         /// <summary>Stops the server and the client, stops listening, and goes back to the offline scene
-        /// (scene 0, the menu, when none is set: NetWorkManager_Custom.StopHostSet expects the menu).</summary>
+        /// when one is set.</summary>
         public void StopHost()
         {
             foreach (int port in listeners.Where(p => p.Value == this).Select(p => p.Key).ToArray()) listeners.Remove(port);
@@ -467,13 +467,11 @@ namespace UnityEngine.Networking
             NetworkClient.Stop();
             awaitedLevel = -1;
             awaitingManager = null;
-            int level = 0;
             if (m_OfflineScene != "")
             {
                 int named = SceneIndex(m_OfflineScene);
-                if (named >= 0) level = named; else Debug.LogError("Offline scene '" + m_OfflineScene + "' is not registered");
+                if (named >= 0) Engine.pendingLoad = named; else Debug.LogError("Offline scene '" + m_OfflineScene + "' is not registered");
             }
-            Engine.pendingLoad = level;
         }
 
         static int SceneIndex(string scene)

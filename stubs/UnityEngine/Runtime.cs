@@ -243,7 +243,9 @@ namespace UnityEngine
             for (int i = 0; i < list.Count; i++) a.SetValue(list[i], i);
             return (Object[])a;
         }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+        // Counted for the host (EngineHost.UnloadUnusedAssetsCalls); nothing is unloaded.
+        internal static int unloadCalls;
+        public static AsyncOperation UnloadUnusedAssets() { unloadCalls++; return new AsyncOperation(); }
     }
 }
 

@@ -21,6 +21,7 @@ namespace UnityStandIn
             PlayerPrefs.DeleteAll();
             Application.openedUrls.Clear();
             Application.quitRequested = false;
+            Resources.unloadCalls = 0;
             Screen.width = 1366; Screen.height = 768; Screen.fullScreen = false;
             Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
             UnityEngine.Random.InitState(1);
@@ -55,7 +56,8 @@ namespace UnityStandIn
             Engine.sceneNames[name] = index;
         }
 
-        /// <summary>Loads a scene now, as at the start of the player (scene 0) or on a load.</summary>
+        /// <summary>Loads a scene now, as at the start of the player (scene 0; the first scene gets no
+        /// OnLevelWasLoaded) or on a load.</summary>
         public static void LoadScene(int index) { Engine.LoadNow(index); }
         public static int LoadedLevel { get { return Engine.loadedLevel; } }
         public static event Action<int> LevelLoaded { add { Engine.LevelLoaded += value; } remove { Engine.LevelLoaded -= value; } }
@@ -121,6 +123,8 @@ namespace UnityStandIn
         public static IList<string> Errors { get { return Engine.errors; } }
         public static IList<string> OpenedUrls { get { return Application.openedUrls; } }
         public static bool QuitRequested { get { return Application.quitRequested; } }
+        /// <summary>How often the scripts asked Resources.UnloadUnusedAssets to free memory since the last reset.</summary>
+        public static int UnloadUnusedAssetsCalls { get { return Resources.unloadCalls; } }
         public static string ResourcesRoot { get { return Resources.root; } set { Resources.root = value; } }
     }
 }
