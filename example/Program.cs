@@ -10,6 +10,7 @@ public static class Program
 {
     public static int Main()
     {
+        EngineHost.QuietLog = true;
         Scenes.Start();
         return Run() ? 0 : 1;
     }

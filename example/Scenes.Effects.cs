@@ -1,13 +1,12 @@
 // Scene 1's sound, music, lights and effects (issue 7): the battle music under the BGM player, the
 // sound sources the volume settings drive, the server's 2-D sound helper, street lamps and flares,
 // the skybox, the debug overlay with the scene's LOD objects, the cutscene camera, the editor set-up
-// objects; and the player prefab's camera feedback (shake, low-HP vignette, pad rumble).
+// objects.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using UnityStandardAssets.CinematicEffects;
 using UnityStandIn;
 
 public static partial class Scenes
@@ -145,15 +144,5 @@ public static partial class Scenes
         vines.AddComponent<藤蔓隨機長度>();
         Obj(scene, "Water4AdvancedReflectionCamera_Main Camera");
         Obj(scene, "水面清理", typeof(ClearUnusingObj));
-
-        // ---- the player prefab's feedback: rumble on the root, shake on the camera target, vignette on the camera
-        GameObject player = PlayerPrefab;
-        if (player == null || player.GetComponent<XboxForceFeedbacck>() != null) return;
-        player.AddComponent<XboxForceFeedbacck>();
-        player.transform.FindChild("攝影機追蹤_target").gameObject.AddComponent<震動>();
-        GameObject cam = player.transform.FindChild("主角Camera").gameObject;
-        var feedback = cam.AddComponent<CameraHpValueFeedbackEffectCtrl>();
-        feedback.sc = cam.AddComponent<LensAberrations>();
-        feedback.HPValue = player.transform.FindChild("P-move/Cav主角UI相關/HP About/HP").GetComponent<Image>();
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
+using UnityStandardAssets.CinematicEffects;
 using UnityStandardAssets.ImageEffects;
 using UnityStandIn;
 using XftWeapon;
@@ -124,6 +125,12 @@ public static partial class Scenes
         Transform[] points = { move.transform, body.transform, anim.transform, camTarget.transform, cam.transform, weapon.transform, trail.transform, dower.transform, newTrail.transform };
         for (int i = 0; i < points.Length; i++) SetPrivate(pos, i == 0 ? "myTransform" : "myTransform" + i, points[i]);
         SetPrivate(pos, "刀軌", trail.GetComponent<TrailRenderer>());
+        // camera feedback: rumble on the root, shake on the camera target, low-HP vignette on the camera
+        root.AddComponent<XboxForceFeedbacck>();
+        camTarget.AddComponent<震動>();
+        var feedback = cam.AddComponent<CameraHpValueFeedbackEffectCtrl>();
+        feedback.sc = cam.AddComponent<LensAberrations>();
+        feedback.HPValue = hp.GetComponent<Image>();
         return root;
     }
 

@@ -143,7 +143,7 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             errors.Add(e.ToString());
-            Console.Error.WriteLine("Exception: " + e);
+            if (!Debug.quiet) Console.Error.WriteLine("Exception: " + e);
         }
 
         // ---- frame loop ----

@@ -114,7 +114,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool quiet;
+        internal static bool quiet;
         public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
         public static void LogWarning(object message) { if (!quiet) Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Engine.errors.Add(Convert.ToString(message)); if (!quiet) Console.Error.WriteLine("Error: " + message); }

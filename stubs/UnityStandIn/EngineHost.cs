@@ -121,6 +121,8 @@ namespace UnityStandIn
 
         /// <summary>Errors and exceptions the scripts raised, as the engine's console would show them.</summary>
         public static IList<string> Errors { get { return Engine.errors; } }
+        /// <summary>Keeps the scripts' Debug.Log and print output off the console (errors are still kept in Errors).</summary>
+        public static bool QuietLog { get { return Debug.quiet; } set { Debug.quiet = value; } }
         public static IList<string> OpenedUrls { get { return Application.openedUrls; } }
         public static bool QuitRequested { get { return Application.quitRequested; } }
         /// <summary>How often the scripts asked Resources.UnloadUnusedAssets to free memory since the last reset.</summary>
