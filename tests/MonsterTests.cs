@@ -412,8 +412,9 @@ public class MonsterTests : System.IDisposable
         Assert.Equal(0, spawner.transform.childCount);
         EngineHost.StepSeconds(1f);
         Assert.Equal(3, spawner.transform.childCount);
-        foreach (Transform fish in spawner.transform)
+        for (int i = 0; i < 3; i++)
         {
+            Transform fish = spawner.transform.GetChild(i);
             Assert.Equal(Scenes.翻刃魚, fish.tag);
             Assert.Equal(Scenes.Area1, fish.GetComponent<GameSetAbleTag>().strTag);
             Assert.True(fish.GetComponent<NetworkIdentity>().netId.Value > 0);

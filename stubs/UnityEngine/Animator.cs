@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public string name { get; internal set; }
         public AnimatorControllerParameterType type { get; internal set; }
-        public int nameHash { get { return Animator.StringToHash(name); } }
     }
 
     public struct AnimatorStateInfo
@@ -27,18 +26,11 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName == name; }
     }
 
-    public class RuntimeAnimatorController : Object { }
-
     public class Animator : Behaviour
     {
         readonly List<AnimatorControllerParameter> declared = new List<AnimatorControllerParameter>();
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
         internal readonly List<KeyValuePair<StateMachineBehaviour, AnimatorStateInfo>> states = new List<KeyValuePair<StateMachineBehaviour, AnimatorStateInfo>>();
-        public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-
-        public static int StringToHash(string name) { return name.GetHashCode(); }
 
         /// <summary>Host side: declares a parameter as the controller asset would.</summary>
         public void AddParameter(string name, AnimatorControllerParameterType type)
@@ -65,18 +57,10 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { Set(name, AnimatorControllerParameterType.Bool, value); }
         public bool GetBool(string name) { object v = Get(name); return v is bool && (bool)v; }
         public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
         public float GetFloat(string name) { object v = Get(name); return v is float ? (float)v : 0f; }
         public void SetInteger(string name, int value) { Set(name, AnimatorControllerParameterType.Int, value); }
         public int GetInteger(string name) { object v = Get(name); return v is int ? (int)v : 0; }
         public void SetTrigger(string name) { Set(name, AnimatorControllerParameterType.Trigger, true); }
-        public void ResetTrigger(string name) { Set(name, AnimatorControllerParameterType.Trigger, false); }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-        {
-            return states.Count > 0 ? states[states.Count - 1].Value : new AnimatorStateInfo();
-        }
-        public T GetBehaviour<T>() where T : StateMachineBehaviour { return states.Select(s => s.Key).OfType<T>().FirstOrDefault(); }
 
         /// <summary>One animator pass: consumes the triggers and updates the states entered.</summary>
         internal void Evaluate()
@@ -87,7 +71,7 @@ namespace UnityEngine
             {
                 var s = states[i];
                 AnimatorStateInfo info = s.Value;
-                info.time += Time.deltaTime * speed;
+                info.time += Time.deltaTime;
                 states[i] = new KeyValuePair<StateMachineBehaviour, AnimatorStateInfo>(s.Key, info);
             }
             foreach (var s in states.ToArray())
@@ -121,7 +105,5 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 }

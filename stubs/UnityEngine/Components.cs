@@ -84,7 +84,6 @@ namespace UnityEngine
         Dictionary<string, float> floats = new Dictionary<string, float>();
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
         Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        HashSet<string> keywords = new HashSet<string>();
         int queue = -1;
         // The renderer whose own instance this is (Renderer.material); `self` tells a memberwise copy
         // (Instantiate) from the original, so the copy belongs to nobody.
@@ -108,7 +107,7 @@ namespace UnityEngine
             self = this;
             name = source.name;
             sh = source.sh;
-            floats = source.floats; colors = source.colors; textures = source.textures; keywords = source.keywords;
+            floats = source.floats; colors = source.colors; textures = source.textures;
             queue = source.queue;
         }
 
@@ -157,15 +156,8 @@ namespace UnityEngine
         public void SetTexture(string propertyName, Texture value) { textures = With(textures, propertyName, value); }
         public Texture GetTexture(string propertyName) { Texture v; return textures.TryGetValue(propertyName, out v) ? v : null; }
 
-        public void EnableKeyword(string keyword) { if (!keywords.Contains(keyword)) keywords = new HashSet<string>(keywords) { keyword }; }
-        public void DisableKeyword(string keyword)
-        {
-            if (!keywords.Contains(keyword)) return;
-            var copy = new HashSet<string>(keywords);
-            copy.Remove(keyword);
-            keywords = copy;
-        }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
+        /// <summary>Shader keywords only select shader variants, which nothing renders here.</summary>
+        public void DisableKeyword(string keyword) { }
 
         /// <summary>-1 (the default) means the shader's own queue.</summary>
         public int renderQueue
@@ -669,12 +661,8 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         bool grounded;
-        Vector3 vel;
 
         public bool isGrounded { get { return grounded; } }
-
-        /// <summary>The movement of the last Move divided by that frame's deltaTime.</summary>
-        public Vector3 velocity { get { return vel; } }
 
         public CollisionFlags Move(Vector3 motion)
         {
@@ -683,15 +671,12 @@ namespace UnityEngine
                 Debug.LogWarning("CharacterController.Move called on inactive controller");
                 return CollisionFlags.None;
             }
-            Vector3 before = transform.position;
-            Vector3 after = before + motion;
+            Vector3 after = transform.position + motion;
             CollisionFlags flags = CollisionFlags.None;
             float ground = ComponentHost.GroundHeight;
             if (after.y <= ground) { after.y = ground; flags |= CollisionFlags.Below; }
             grounded = (flags & CollisionFlags.Below) != 0;
             transform.position = after;
-            float dt = Time.deltaTime;
-            vel = dt > 0f ? (after - before) * (1f / dt) : Vector3.zero;
             return flags;
         }
     }

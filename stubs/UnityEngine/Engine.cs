@@ -162,15 +162,13 @@ namespace UnityEngine
                 Time.inFixed = true;
                 foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
                 Time.inFixed = false;
-                RunRoutines(Phase.Fixed);
             }
             foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
-            RunRoutines(Phase.Update);
+            RunRoutines();
             RunInvokes();
             foreach (Animator a in animators.ToArray()) if (!a.destroyed && a.isActiveAndEnabled && !a.go.IsAsset) a.Evaluate();
             animators.RemoveAll(a => a.destroyed);
             foreach (MonoBehaviour mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
-            RunRoutines(Phase.EndOfFrame);
             RunDestroys();
             if (pendingLoad >= 0) { int l = pendingLoad; pendingLoad = -1; LoadNow(l); }
             Input.EndFrame();
@@ -183,8 +181,6 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal enum Phase { Update, Fixed, EndOfFrame }
-
         internal sealed class Routine
         {
             internal MonoBehaviour owner;
@@ -231,35 +227,27 @@ namespace UnityEngine
                 r.wait = y;
                 r.yieldFrame = Time.frameCount;
                 if (y is WaitForSeconds) r.resumeAt = Time.timeD + ((WaitForSeconds)y).m_Seconds;
-                if (y is WaitForSecondsRealtime) r.resumeAt = Time.realtimeD + ((WaitForSecondsRealtime)y).waitTime;
                 break;
             }
             if (r.done) routines.Remove(r);
         }
 
-        static bool Ready(Routine r, Phase phase)
+        static bool Ready(Routine r)
         {
             object w = r.wait;
-            if (w is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
-            if (phase == Phase.EndOfFrame) return false;
-            if (w is WaitForFixedUpdate) return phase == Phase.Fixed;
-            if (phase == Phase.Fixed) return false;
             if (Time.frameCount <= r.yieldFrame) return false;
             if (w is WaitForSeconds) return Time.timeD >= r.resumeAt - 1e-5;
-            if (w is WaitForSecondsRealtime) return Time.realtimeD >= r.resumeAt - 1e-5;
             if (w is Coroutine) return ((Coroutine)w).routine == null || ((Coroutine)w).routine.done;
-            if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
-            if (w is AsyncOperation) return ((AsyncOperation)w).isDone;
             return true;
         }
 
-        static void RunRoutines(Phase phase)
+        static void RunRoutines()
         {
             foreach (Routine r in routines.ToArray())
             {
                 if (r.done) continue;
                 if (r.owner.destroyed || !r.owner.go.activeInHierarchy) { r.done = true; routines.Remove(r); continue; }
-                if (Ready(r, phase)) Advance(r);
+                if (Ready(r)) Advance(r);
             }
         }
 
@@ -419,7 +407,7 @@ namespace UnityEngine
             var g = src.tr is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
             g.tag = src.tag; g.layer = src.layer; g.activeFlag = src.activeFlag;
             g.tr.localPosition = src.tr.localPosition; g.tr.localRotation = src.tr.localRotation; g.tr.localScale = src.tr.localScale;
-            if (src.tr is RectTransform) { var a = (RectTransform)src.tr; var b = (RectTransform)g.tr; b.sizeDelta = a.sizeDelta; b.anchorMin = a.anchorMin; b.anchorMax = a.anchorMax; b.pivot = a.pivot; }
+            if (src.tr is RectTransform) { var a = (RectTransform)src.tr; var b = (RectTransform)g.tr; b.sizeDelta = a.sizeDelta; b.pivot = a.pivot; }
             map[src] = g; map[src.tr] = g.tr;
             foreach (Component c in src.components.Skip(1))
             {
@@ -512,32 +500,5 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class Coroutine : YieldInstruction { internal Engine.Routine routine; }
     public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting { get { return false; } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-    public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } = true; public float progress { get { return isDone ? 1 : 0; } } }
+    public class AsyncOperation : YieldInstruction { }
 }

@@ -139,7 +139,6 @@ namespace UnityEngine.Networking
     // ---- objects ----
     /// <summary>The network identity of an object: its netId (given when the server spawns it) and
     /// whether it is this process's local player.</summary>
-    [DisallowMultipleComponent]
     public sealed class NetworkIdentity : MonoBehaviour
     {
         internal NetworkInstanceId id;
@@ -168,7 +167,6 @@ namespace UnityEngine.Networking
         /// <summary>True while this process runs a server (a host), on every network behaviour,
         /// scene objects included.</summary>
         public bool isServer { get { return NetworkServer.active; } }
-        public bool isClient { get { return NetworkClient.active; } }
         public bool isLocalPlayer { get { NetworkIdentity id = Identity; return id != null && id.isLocalPlayer; } }
 
         protected uint syncVarDirtyBits { get { return dirtyBits; } }
@@ -383,7 +381,6 @@ namespace UnityEngine.Networking
         /// <summary>Scene names, resolved through the names the host registered its scenes under.</summary>
         public string onlineScene { get { return m_OnlineScene; } set { m_OnlineScene = value ?? ""; } }
         public string offlineScene { get { return m_OfflineScene; } set { m_OfflineScene = value ?? ""; } }
-        public bool dontDestroyOnLoad { get { return m_DontDestroyOnLoad; } set { m_DontDestroyOnLoad = value; } }
 
         // Hosts listening in this process, by port.
         static readonly Dictionary<int, NetworkManager> listeners = new Dictionary<int, NetworkManager>();

@@ -20,10 +20,7 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float time { get { return (float)timeD; } }
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : dt * timeScale; } }
-        public static float unscaledDeltaTime { get { return dt; } }
         public static float smoothDeltaTime { get { return dt * timeScale; } }
-        public static float realtimeSinceStartup { get { return (float)realtimeD; } }
-        public static float timeSinceLevelLoad { get { return (float)timeD; } }
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float frame)
@@ -42,7 +39,7 @@ namespace UnityEngine
         internal static readonly HashSet<string> buttons = new HashSet<string>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly bool[] mouse = new bool[3];
-        static HashSet<KeyCode> prevKeys = new HashSet<KeyCode>(), downKeys = new HashSet<KeyCode>(), upKeys = new HashSet<KeyCode>();
+        static HashSet<KeyCode> prevKeys = new HashSet<KeyCode>(), downKeys = new HashSet<KeyCode>();
         static HashSet<string> prevButtons = new HashSet<string>(), downButtons = new HashSet<string>();
         static bool[] prevMouse = new bool[3], downMouse = new bool[3];
         internal static readonly List<Action> afterFrame = new List<Action>();
@@ -51,7 +48,6 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             downKeys = new HashSet<KeyCode>(keys.Except(prevKeys));
-            upKeys = new HashSet<KeyCode>(prevKeys.Except(keys));
             prevKeys = new HashSet<KeyCode>(keys);
             downButtons = new HashSet<string>(buttons.Except(prevButtons));
             prevButtons = new HashSet<string>(buttons);
@@ -66,7 +62,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             keys.Clear(); buttons.Clear(); axes.Clear(); afterFrame.Clear();
-            prevKeys.Clear(); downKeys.Clear(); upKeys.Clear(); prevButtons.Clear(); downButtons.Clear();
+            prevKeys.Clear(); downKeys.Clear(); prevButtons.Clear(); downButtons.Clear();
             for (int i = 0; i < 3; i++) mouse[i] = prevMouse[i] = downMouse[i] = false;
             mousePosition = Vector3.zero;
         }
@@ -82,15 +78,10 @@ namespace UnityEngine
         public static bool GetKey(string name) { return GetKey(Parse(name)); }
         public static bool GetKeyDown(KeyCode k) { return downKeys.Contains(k); }
         public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-        public static bool GetKeyUp(KeyCode k) { return upKeys.Contains(k); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
         public static bool GetButton(string name) { return buttons.Contains(name) || GetAxis(name) != 0; }
         public static bool GetButtonDown(string name) { return downButtons.Contains(name); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
-        public static bool GetMouseButton(int b) { return mouse[b]; }
         public static bool GetMouseButtonDown(int b) { return downMouse[b]; }
-        public static bool anyKey { get { return keys.Count > 0 || buttons.Count > 0 || mouse.Any(m => m); } }
         public static bool anyKeyDown { get { return downKeys.Count > 0 || downButtons.Count > 0 || downMouse.Any(m => m); } }
     }
 
@@ -118,8 +109,6 @@ namespace UnityEngine
         public static void Log(object message) { if (!quiet) Console.WriteLine(message); }
         public static void LogWarning(object message) { if (!quiet) Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Engine.errors.Add(Convert.ToString(message)); if (!quiet) Console.Error.WriteLine("Error: " + message); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
 
     public static class Application
@@ -160,13 +149,9 @@ namespace UnityEngine
         public static int GetInt(string key, int def) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : def; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float def) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : def; }
-        public static string GetString(string key) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : ""; }
         public static void SetInt(string key, int v) { values[key] = v; }
         public static void SetFloat(string key, float v) { values[key] = v; }
-        public static void SetString(string key, string v) { values[key] = v; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
