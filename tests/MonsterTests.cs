@@ -5,19 +5,8 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-public class MonsterTests : System.IDisposable
+public class MonsterTests
 {
-    /// <summary>Statics these fights leave set (a cutscene holding the camera, an entrance, a roar) are
-    /// cleared, as a new process would have them, so that later tests start alike.</summary>
-    public void Dispose()
-    {
-        MoveTrigger.isMoving = false;
-        惡鯊登場設定.登場ing = false;
-        惡鯊吼叫.叫ing = false;
-        節奏系統_變小anim.combo加成倍率 = 1;
-        MajorityBattleBGMCtrl.counterBeHitMonSterCount = 0;
-    }
-
     static GameObject[] Named(string name)
     {
         return Object.FindObjectsOfType<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ToArray();

@@ -9,27 +9,8 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-public class PlayerTests : IDisposable
+public class PlayerTests
 {
-    public PlayerTests() { ResetStatics(); }
-    public void Dispose() { ResetStatics(); }
-
-    // Statics the player's scripts keep across scene loads start as in a fresh process.
-    static void ResetStatics()
-    {
-        遊戲初始化.Pusing = false;
-        遊戲初始化.enterct = 0;
-        主角_Animator.拔收刀延遲開關 = false;
-        WaitRelifeTimer.reseting = false;
-        comboCKWaitSc.reset = false;
-        節奏系統_變小anim.combo加成倍率 = 1f;
-        傷害顯示And怪物AI.Skill2_集氣 = 1;
-        技能2_集氣.SetRate = 5;
-        呼叫Skill2_TimerCounter.集氣ing = false;
-        Add水濺起.inWater = Add水濺起.UpByAnim = false;
-        FadeText.fade = false;
-    }
-
     /// <summary>A state of the player's controller that sets a float parameter on entry (SetAnim).</summary>
     static void SetFloatState(Animator anim, string name, float value)
     {

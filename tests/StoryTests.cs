@@ -47,28 +47,10 @@ public class StoryTests
         Assert.Equal("", Subtitle.text);
     }
 
-    /// <summary>The game's statics the story reads, as in a fresh process (the engine reset keeps them).</summary>
-    static void FreshStatics()
-    {
-        GameStartSetting.MonSterCount_1_Count = GameStartSetting.MonSterCount_2_Count = 0;
-        GameStartSetting.MonSterCount_3_Count = GameStartSetting.MonSterCount_4_Count = 0;
-        MoveTrigger.isMoving = MoveTrigger.TwoPlAccess = false;
-        遊戲初始化.enterct = 0;
-        FadeText.fade = false;
-        FadeText.fadeTx = string.Empty;
-        調查君Sc.調查君ing = false;
-    }
-
-    static 遊戲初始化 StartSinglePlayer()
-    {
-        FreshStatics();
-        return Scenes.StartSinglePlayer();
-    }
-
     /// <summary>Single player: the opening is clicked through in the lobby, then READY starts the match.</summary>
     static 遊戲初始化 StartAfterOpening()
     {
-        遊戲初始化 player = StartSinglePlayer();
+        遊戲初始化 player = Scenes.StartSinglePlayer();
         PassOpening();
         Scenes.Click(GameObject.Find("GameUI/選角介面/UIGroup/準備完成"));
         Assert.True(EngineHost.StepUntil(() => player.Charmov.gameObject.activeInHierarchy && player.主角Cam.activeInHierarchy, 600));
@@ -80,7 +62,6 @@ public class StoryTests
     /// <summary>A two-player game: the host waits on 7777 (連線模式 → 等待連線).</summary>
     static 遊戲初始化 StartTwoPlayerHost()
     {
-        FreshStatics();
         Scenes.Start();
         EngineHost.StepSeconds(2.5f);
         EngineHost.TapKey(KeyCode.Space);
@@ -123,7 +104,7 @@ public class StoryTests
     [Fact]
     public void OpeningDialogueTypesScriptOneLineByLineAndFadesInAfterTheLastClick()
     {
-        StartSinglePlayer();
+        Scenes.StartSinglePlayer();
         字幕打字機 typer = 字幕打字機.sc;
         Text tx = Subtitle;
         Image black = Scenes.Get<Image>("GameUI/黑頻UI");
