@@ -28,12 +28,6 @@ public class EffectsTests
         return Scenes.StartMatch();
     }
 
-    static T State<T>(Animator animator, Action<T> set) where T : StateMachineBehaviour
-    {
-        T smb = ScriptableObject.CreateInstance<T>();
-        set(smb);
-        return EngineHost.EnterState(animator, smb);
-    }
 
     static int Played(string clip) { return ComponentHost.Sounds.Count(s => s.Clip != null && s.Clip.name == clip); }
 
@@ -107,16 +101,16 @@ public class EffectsTests
         // the state sounds
         Animator anim = player.主角anim;
         AudioSource animSource = anim.GetComponent<AudioSource>();
-        State<AtkSound>(anim, s => { s.aud = NewClip("揮刀"); s.Loop = true; });
+        EngineHost.EnterState<AtkSound>(anim, s => { s.aud = NewClip("揮刀"); s.Loop = true; });
         Assert.True(animSource.isPlaying && animSource.loop && animSource.clip.name == "揮刀");
-        State<AtkSound>(anim, s => s.aud = NewClip("重擊"));
+        EngineHost.EnterState<AtkSound>(anim, s => s.aud = NewClip("重擊"));
         Assert.Equal(1, Played("重擊"));
         Assert.Null(animSource.clip);
-        State<AudioAPlayInParent>(anim, s => s.aud = NewClip("腳步"));
+        EngineHost.EnterState<AudioAPlayInParent>(anim, s => s.aud = NewClip("腳步"));
         Assert.Same(player.Charmov.transform.FindChild("FollowTag").GetComponent<AudioSource>(), ComponentHost.Sounds.Last().Source);
-        State<AudioElseAudioSource_Play>(GameObject.Find("配電箱").GetComponent<Animator>(), s => { s.Clip = NewClip("電流"); s.ChildPath = "喇叭"; });
+        EngineHost.EnterState<AudioElseAudioSource_Play>(GameObject.Find("配電箱").GetComponent<Animator>(), s => { s.Clip = NewClip("電流"); s.ChildPath = "喇叭"; });
         Assert.Equal("喇叭", ComponentHost.Sounds.Last().Source.name);
-        State<陣列音效撥放>(anim, s => { s.撥放次數 = 2; s.startdelay = new[] { 0.1f, 0.2f }; s.aud = new[] { NewClip("吼1"), NewClip("吼2") }; s.震動輔助 = new bool[2]; });
+        EngineHost.EnterState<陣列音效撥放>(anim, s => { s.撥放次數 = 2; s.startdelay = new[] { 0.1f, 0.2f }; s.aud = new[] { NewClip("吼1"), NewClip("吼2") }; s.震動輔助 = new bool[2]; });
         EngineHost.StepSeconds(0.15f);
         Assert.Equal(new[] { 1, 0 }, new[] { Played("吼1"), Played("吼2") });
         EngineHost.StepSeconds(0.2f);
@@ -162,7 +156,7 @@ public class EffectsTests
 
         // 鏡頭晃動 shakes the camera target (震動) off the player and lets it come back
         Transform target = player.transform.FindChild("攝影機追蹤_target"), move = player.Charmov.transform;
-        State<鏡頭晃動>(anim, s => s.晃動時間 = 0.5f);
+        EngineHost.EnterState<鏡頭晃動>(anim, s => s.晃動時間 = 0.5f);
         float most = 0;
         for (int i = 0; i < 30; i++) { EngineHost.Step(); most = Mathf.Max(most, Vector3.Distance(target.position, move.position)); }
         Assert.True(most > 0.02f, "shake " + most);
@@ -173,8 +167,8 @@ public class EffectsTests
         // the sound array's shakes: the camera's rect (CamEpForRect) and the cutscene camera (震動2)
         Transform cut = GameObject.Find("過場鏡頭").transform;
         Vector3 cutHome = cut.localPosition;
-        State<陣列音效撥放>(anim, s => { s.aud = new[] { NewClip("震1") }; s.震動輔助 = new[] { true }; s.use震動ID = 1; });
-        State<陣列音效撥放>(anim, s => { s.aud = new[] { NewClip("震0") }; s.震動輔助 = new[] { true }; s.use震動ID = 0; });
+        EngineHost.EnterState<陣列音效撥放>(anim, s => { s.aud = new[] { NewClip("震1") }; s.震動輔助 = new[] { true }; s.use震動ID = 1; });
+        EngineHost.EnterState<陣列音效撥放>(anim, s => { s.aud = new[] { NewClip("震0") }; s.震動輔助 = new[] { true }; s.use震動ID = 0; });
         EngineHost.StepSeconds(0.2f);
         Assert.NotEqual(new Rect(0, 0, 1, 1), cam.rect);
         Assert.True(Vector3.Distance(cut.localPosition, cutHome) > 0.05f);
@@ -224,20 +218,20 @@ public class EffectsTests
         Assert.True(on && off);
 
         // states: new blade trail, fire trail, particles at a child point, a particle array
-        State<新刀軌Play>(anim, s => s.SetAbout = new 新刀軌Play.設定參數 { setvalue = true, latetime = 0.2f });
+        EngineHost.EnterState<新刀軌Play>(anim, s => s.SetAbout = new 新刀軌Play.設定參數 { setvalue = true, latetime = 0.2f });
         EngineHost.StepSeconds(0.1f);
         XWeaponTrail trail = anim.GetComponentInChildren<XWeaponTrail>(true);
         Assert.False(trail.enabled);
         EngineHost.StepSeconds(0.2f);
         Assert.True(trail.enabled);
-        var fire = State<FireTrailEmission>(anim, s => s.open = true);
+        var fire = EngineHost.EnterState<FireTrailEmission>(anim, s => s.open = true);
         EngineHost.Step();
         fire.open = false;
         EngineHost.Step();
         Assert.False(player.火焰軌跡.emission.enabled);
         int before = UnityEngine.Object.FindObjectsOfType<PlaySourceAudioClip>().Length;
-        State<AddParticle>(anim, s => { s.particle = new[] { Scenes.HitEffectPrefab }; s.ChildPath = new[] { "Dower" }; s.UnSetParent = new[] { true }; });
-        State<陣列特效撥放>(anim, s => { s.撥放次數 = 2; s.startdelay = new[] { 0f, 0.2f }; s.par = new[] { Scenes.HitEffectPrefab, Scenes.HitEffectPrefab }; });
+        EngineHost.EnterState<AddParticle>(anim, s => { s.particle = new[] { Scenes.HitEffectPrefab }; s.ChildPath = new[] { "Dower" }; s.UnSetParent = new[] { true }; });
+        EngineHost.EnterState<陣列特效撥放>(anim, s => { s.撥放次數 = 2; s.startdelay = new[] { 0f, 0.2f }; s.par = new[] { Scenes.HitEffectPrefab, Scenes.HitEffectPrefab }; });
         EngineHost.StepSeconds(0.3f);
         var sparks = UnityEngine.Object.FindObjectsOfType<PlaySourceAudioClip>();
         Assert.Equal(before + 3, sparks.Length);
@@ -332,7 +326,7 @@ public class EffectsTests
         遊戲初始化 player = StartMatch();
         GamePad.Connect(PlayerIndex.Two, true);
         EngineHost.StepSeconds(2.1f);                      // two polls: found and seen connected
-        State<鏡頭晃動>(player.主角anim, s => s.晃動時間 = 1.1f);
+        EngineHost.EnterState<鏡頭晃動>(player.主角anim, s => s.晃動時間 = 1.1f);
         EngineHost.Step(2);
         Assert.Equal((2f, 2f), GamePad.Vibration(PlayerIndex.Two));
         Assert.Equal((0f, 0f), GamePad.Vibration(PlayerIndex.One));

@@ -14,15 +14,9 @@ public class PlayerTests
     /// <summary>A state of the player's controller that sets a float parameter on entry (SetAnim).</summary>
     static void SetFloatState(Animator anim, string name, float value)
     {
-        State<SetAnim>(anim, s => { s.ParName = name; s.Float參數 = value; });
+        EngineHost.EnterState<SetAnim>(anim, s => { s.ParName = name; s.Float參數 = value; });
     }
 
-    static T State<T>(Animator anim, Action<T> set = null, float length = 1f) where T : StateMachineBehaviour
-    {
-        T s = ScriptableObject.CreateInstance<T>();
-        if (set != null) set(s);
-        return EngineHost.EnterState(anim, s, length);
-    }
 
     static int Count(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name); }
 
@@ -108,9 +102,9 @@ public class PlayerTests
 
         // The first attack state: comboState 1, the combo counter, the click window, the ring.
         SetFloatState(anim, "comboState", 1);
-        State<comboInAnimState>(anim, null, 0.6f);
-        State<comboCKWaitSc>(anim);
-        State<Sent節奏系統>(anim, null, 0.6f);
+        EngineHost.EnterState<comboInAnimState>(anim, null, 0.6f);
+        EngineHost.EnterState<comboCKWaitSc>(anim);
+        EngineHost.EnterState<Sent節奏系統>(anim, null, 0.6f);
         var ring = UnityEngine.Object.FindObjectOfType<節奏系統_變小anim>();
         Assert.Equal(0.5f, ring.最大長度, 3);
         EngineHost.StepSeconds(0.4f);   // the ring has shrunk into its window
@@ -130,23 +124,23 @@ public class PlayerTests
         Assert.Equal(1.1f, anim.GetFloat("combo"), 3);   // once per state
 
         // The effects of a combo step.
-        State<PlayParticle>(anim, s => { s.id = 1; s.產生位置 = 產生位置陣列.武器; });
+        EngineHost.EnterState<PlayParticle>(anim, s => { s.id = 1; s.產生位置 = 產生位置陣列.武器; });
         Assert.Equal(anim.transform.FindChild("Weapon/刀軌").position, GameObject.Find("comboEff1(Clone)").transform.position);
         Transform rocks = anim.transform.FindChild("4combo石頭產生點");
-        State<鏡頭晃動>(anim, s => { s.產生石頭sw = true; s.產生轉轉收尾 = true; s.晃動時間 = 0.2f; });
+        EngineHost.EnterState<鏡頭晃動>(anim, s => { s.產生石頭sw = true; s.產生轉轉收尾 = true; s.晃動時間 = 0.2f; });
         EngineHost.Step();
         Assert.True(rocks.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(rocks.position - new Vector3(0, 1.18f, 0), GameObject.Find("comboEff4(Clone)").transform.position);
         ParticleSystem dust = anim.transform.FindChild("產生跑步Eff").GetComponent<ParticleSystem>();
         dust.Stop();
         success.Stop();
-        State<播放粒子>(anim);
-        State<播放粒子_combo>(anim);
+        EngineHost.EnterState<播放粒子>(anim);
+        EngineHost.EnterState<播放粒子_combo>(anim);
         EngineHost.Step();
         Assert.True(dust.isPlaying && success.isPlaying);
-        State<判斷ComboFinish>(anim, s => s.技能ingSet = true);
+        EngineHost.EnterState<判斷ComboFinish>(anim, s => s.技能ingSet = true);
         Assert.True(p.comboFinish技能ing);
-        State<Add殘影效果WithAnimator>(anim, s => s.殘像設定參數 = new Add殘影效果WithAnimator.殘像設定參數SetAbout { startlate = 0.1f, 持續時間 = 0.2f, 淡出時間 = 0.3f });
+        EngineHost.EnterState<Add殘影效果WithAnimator>(anim, s => s.殘像設定參數 = new Add殘影效果WithAnimator.殘像設定參數SetAbout { startlate = 0.1f, 持續時間 = 0.2f, 淡出時間 = 0.3f });
         EngineHost.StepSeconds(0.25f);
         Assert.InRange(Count("殘影"), 2, 4);
         EngineHost.StepSeconds(0.6f);
@@ -160,40 +154,40 @@ public class PlayerTests
     {
         遊戲初始化 p = Scenes.StartMatch();
         Animator anim = p.主角anim;
-        State<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Reset);
-        State<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Start);
+        EngineHost.EnterState<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Reset);
+        EngineHost.EnterState<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Start);
         EngineHost.StepSeconds(0.55f);
         Assert.Equal(2, 傷害顯示And怪物AI.Skill2_集氣);
         Assert.Equal(10f, 技能2_集氣.SetRate);
         Assert.Contains(ComponentHost.Sounds, s => s.Clip.name == "playerSd23");
         Assert.Equal(anim.transform.parent.FindChild("ShadowTag").position, GameObject.Find("eff5(Clone)").transform.position);
-        State<技能2_集氣>(anim, s => s.isOpen = true);
+        EngineHost.EnterState<技能2_集氣>(anim, s => s.isOpen = true);
         Assert.True(p.集氣法陣.activeSelf);
         Assert.Equal(10f, p.集氣法陣.GetComponent<ParticleSystem>().emissionRate);
-        State<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Start);
-        State<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Stop);
+        EngineHost.EnterState<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Start);
+        EngineHost.EnterState<呼叫Skill2_TimerCounter>(anim, s => s.集氣Typ = 集氣Type.Stop);
         EngineHost.StepSeconds(0.6f);
         Assert.Equal(2, 傷害顯示And怪物AI.Skill2_集氣);   // released before the half second
-        State<技能2_集氣>(anim, s => s.isOpen = false);
+        EngineHost.EnterState<技能2_集氣>(anim, s => s.isOpen = false);
         Assert.False(p.集氣法陣.activeSelf);
 
         Animator weapon = anim.GetComponent<主角_Animator>().武器_Anim;
-        State<Skill_把該開的打開>(anim, s => s.isOpen = true);
+        EngineHost.EnterState<Skill_把該開的打開>(anim, s => s.isOpen = true);
         Assert.True(weapon.GetBool("槍模式"));
-        State<Skill_把該開的打開>(anim, s => s.isOpen = false);
+        EngineHost.EnterState<Skill_把該開的打開>(anim, s => s.isOpen = false);
         Assert.False(weapon.GetBool("槍模式"));
 
         UISkillSetup hud = GameObject.Find("UISkillSetup").GetComponent<UISkillSetup>();
-        State<SetSkilUI>(anim, s => { s.設定時機 = 判定時機.Enter; s.設定的對象 = 設定對象.武器技能; s.skillId = 1; s.isUsed = true; });
+        EngineHost.EnterState<SetSkilUI>(anim, s => { s.設定時機 = 判定時機.Enter; s.設定的對象 = 設定對象.武器技能; s.skillId = 1; s.isUsed = true; });
         Assert.Equal(hud.已使用Color, hud.技能Slot[1].color);
         Assert.Equal(hud.未使用Color, hud.技能Slot[0].color);
-        SetSkilUI act = State<SetSkilUI>(anim, s => { s.設定時機 = 判定時機.Exit; s.設定的對象 = 設定對象.武器行動; s.ActName = "槍擊"; s.ActisUsed = true; s.inputName = "X 鍵"; });
+        SetSkilUI act = EngineHost.EnterState<SetSkilUI>(anim, s => { s.設定時機 = 判定時機.Exit; s.設定的對象 = 設定對象.武器行動; s.ActName = "槍擊"; s.ActisUsed = true; s.inputName = "X 鍵"; });
         Assert.Equal("變形防禦", hud.行動名稱[0].text);
         EngineHost.ExitState(anim, act);
         Assert.Equal("槍擊", hud.行動名稱[0].text);
         Assert.Equal("X 鍵", hud.行動按鍵[0].text);
         Assert.Equal(hud.已使用Color, hud.行動Slot[0].color);
-        State<SetSkilUI>(anim, s => s.設定時機 = 判定時機.ResetAll);
+        EngineHost.EnterState<SetSkilUI>(anim, s => s.設定時機 = 判定時機.ResetAll);
         Assert.Equal(hud.未使用Color, hud.技能Slot[1].color);
         Assert.Equal("變形防禦", hud.行動名稱[0].text);
         Assert.Equal("RB 鍵", hud.行動按鍵[0].text);
@@ -203,7 +197,7 @@ public class PlayerTests
     static void SharkHits(Collider player)
     {
         Animator ai = GameObject.Find("惡鯊").transform.GetChild(0).GetComponent<Animator>();
-        State<us惡鯊攻擊判定時機>(ai, s => { s.startdelay = new[] { 0f }; s.mvTime = new[] { 0.2f }; });
+        EngineHost.EnterState<us惡鯊攻擊判定時機>(ai, s => { s.startdelay = new[] { 0f }; s.mvTime = new[] { 0.2f }; });
         EngineHost.Step();
         EngineHost.Send(ai.GetComponentInChildren<惡鯊攻擊判定>().gameObject, "OnTriggerEnter", player);
         EngineHost.StepSeconds(0.25f);
@@ -255,7 +249,7 @@ public class PlayerTests
         SharkHits(player);
         Assert.Equal(0f, hp.fillAmount);
         Assert.True(anim.GetBool("死亡ing") && anim.GetBool("死亡等待起身"));
-        State<WaitRelifeTimer>(anim);
+        EngineHost.EnterState<WaitRelifeTimer>(anim);
         Text counter = GameObject.Find("UIMessage").GetComponentsInChildren<Text>().First(t => t.name == "Counter");
         Assert.Equal("5", counter.text);
         EngineHost.StepSeconds(3.05f);
@@ -355,14 +349,14 @@ public class PlayerTests
         Assert.False(dust.isPlaying);
         Assert.DoesNotContain(ComponentHost.Sounds, s => s.Clip.name == "playerSd11");
         EngineHost.SetAxis("Vertical", 0);
-        State<playWaterState>(anim, s => s.delay = 0.1f);
+        EngineHost.EnterState<playWaterState>(anim, s => s.delay = 0.1f);
         EngineHost.StepSeconds(0.2f);
         Assert.True(splash.isPlaying);
         Assert.Equal(p.Charmov.transform.position, splash.transform.position);
 
         EngineHost.Send(pond, "OnTriggerExit", player);
         splash.Stop();
-        State<playWaterState>(anim, s => s.delay = 0.1f);
+        EngineHost.EnterState<playWaterState>(anim, s => s.delay = 0.1f);
         EngineHost.SetAxis("Vertical", 1);
         EngineHost.StepSeconds(1f);
         Assert.False(splash.isPlaying);

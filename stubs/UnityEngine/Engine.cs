@@ -120,22 +120,15 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Has(object target, string name, int argc) { return FindMethod(target.GetType(), name, argc) != null; }
-
         /// <summary>Calls a message method by name, as the engine does; an IEnumerator result is started as a coroutine.</summary>
         internal static object Call(object target, string name, params object[] args)
-        {
-            return Call(target, name, true, args);
-        }
-
-        internal static object Call(object target, string name, bool startRoutine, object[] args)
         {
             MethodInfo m = FindMethod(target.GetType(), name, args.Length);
             if (m == null) return null;
             object result = null;
             try { result = m.Invoke(target, args); }
             catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
-            if (startRoutine && result is IEnumerator && target is MonoBehaviour)
+            if (result is IEnumerator && target is MonoBehaviour)
                 StartCoroutine((MonoBehaviour)target, (IEnumerator)result);
             return result;
         }
@@ -251,33 +244,22 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, object which)
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator which)
         {
             foreach (Routine r in routines.ToArray())
-            {
-                if (r.owner != owner) continue;
-                bool match = which == null
-                    || (which is IEnumerator && ReferenceEquals(r.root, which))
-                    || (which is Coroutine && ((Coroutine)which).routine == r)
-                    || (which is string && r.root.GetType().Name.StartsWith("<" + (string)which + ">"));
-                if (match) { r.done = true; routines.Remove(r); }
-            }
+                if (r.owner == owner && ReferenceEquals(r.root, which)) { r.done = true; routines.Remove(r); }
         }
 
         // ---- Invoke ----
-        sealed class InvokeItem { internal MonoBehaviour owner; internal string method; internal double due; internal float repeat; }
+        sealed class InvokeItem { internal MonoBehaviour owner; internal string method; internal double due; }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeItem { owner = owner, method = method, due = Time.timeD + time, repeat = repeat });
+            invokes.Add(new InvokeItem { owner = owner, method = method, due = Time.timeD + time });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && i.method == method);
+            invokes.RemoveAll(i => i.owner == owner && i.method == method);
         }
         static void RunInvokes()
         {
@@ -285,7 +267,7 @@ namespace UnityEngine
             {
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
                 if (Time.timeD < i.due - 1e-5 || !i.owner.go.activeInHierarchy) continue;
-                if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 Call(i.owner, i.method);
             }
         }

@@ -107,6 +107,13 @@ namespace UnityStandIn
             animator.Enter(behaviour, stateName, length);
             return behaviour;
         }
+        /// <summary>Enters a state holding a new behaviour of type T, its fields set as the animator asset would set them.</summary>
+        public static T EnterState<T>(Animator animator, Action<T> set = null, float length = 1f) where T : StateMachineBehaviour
+        {
+            T behaviour = ScriptableObject.CreateInstance<T>();
+            if (set != null) set(behaviour);
+            return EnterState(animator, behaviour, length);
+        }
         public static void ExitState(Animator animator, StateMachineBehaviour behaviour) { animator.Exit(behaviour); }
 
         /// <summary>Sends a physics message (OnTriggerEnter, OnTriggerStay, OnTriggerExit, ...) to the object's scripts.</summary>
