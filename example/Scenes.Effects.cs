@@ -37,6 +37,14 @@ public static partial class Scenes
         return m;
     }
 
+    /// <summary>The damage number the monsters' hits spawn (攻擊判定Ver2.傷害數字): built before the monsters.</summary>
+    static void BuildDamageNumber()
+    {
+        DamageNumberPrefab = EngineHost.NewPrefab("傷害數字");
+        DamageNumberPrefab.AddComponent<NetworkIdentity>();
+        DamageNumberPrefab.AddComponent<數字特效>().TargetText = UI(DamageNumberPrefab, "Text", typeof(Text)).GetComponent<Text>();
+    }
+
     static partial void LevelEffects(GameObject gameUI)
     {
         // ---- music: the BGM player (on at match start) plays the scene music; its child holds the battle tracks
@@ -83,9 +91,10 @@ public static partial class Scenes
         GameObject flare = Obj(null, "路燈光暈", typeof(Light), typeof(LensFlare), typeof(LensFlareSetFade));
         flare.transform.position = new Vector3(0, 0, 400);
 
-        // ---- the in-game HP frame: its background follows the HP value below it
+        // ---- the in-game HP frame: its background follows the HP value below it, the head-up HP bar
+        // the player's sync fills (Player_DownHP)
         GameObject hpBg = UI(gameUI.transform.FindChild("遊戲中UI").gameObject, "HP狀態", typeof(Image));
-        UI(hpBg, "HPValue", typeof(Image));
+        UI(hpBg, "HPValue", typeof(Image)).tag = "Player_DownHP";
         var bg = hpBg.AddComponent<HpBgChanged>();
         bg.sprite = new[] { "HP_綠", "HP_黃", "HP_紅" }.Select(n => Sprite.Create(new Texture2D(4, 4) { name = n }, new Rect(0, 0, 4, 4), Vector2.zero)).ToArray();
         hpBg.GetComponent<Image>().sprite = bg.sprite[0];
@@ -102,7 +111,7 @@ public static partial class Scenes
         GameObject water = MeshObject(null, "水面動畫", 4);
         water.AddComponent<PlayMaterialAnimWithAssets>().ResourcesPath = "on人物上_HitSystem";
 
-        // ---- effect prefabs: hit spark with its sound, the combo counter, the damage number
+        // ---- effect prefabs: hit spark with its sound, the combo counter
         HitEffectPrefab = EngineHost.NewPrefab("擊中火花");
         HitEffectPrefab.AddComponent<ParticleSystem>();
         AudioSource spark = HitEffectPrefab.AddComponent<AudioSource>();
@@ -113,9 +122,6 @@ public static partial class Scenes
         UI(mo, "State", typeof(Image));
         HitCounterPrefab.AddComponent<Hit數字控制>().CountArr = new[] { UI(mo, "個位", typeof(Image)), UI(mo, "十位", typeof(Image)) }
             .Select(g => g.GetComponent<Image>()).ToArray();
-        DamageNumberPrefab = EngineHost.NewPrefab("傷害數字");
-        DamageNumberPrefab.AddComponent<NetworkIdentity>();
-        DamageNumberPrefab.AddComponent<數字特效>().TargetText = UI(DamageNumberPrefab, "Text", typeof(Text)).GetComponent<Text>();
 
         // ---- a cutscene camera that shakes with 震動2 (and rumbles the pad)
         GameObject cutCam = Obj(null, "過場鏡頭", typeof(Camera), typeof(XboxForceFeedbacck));

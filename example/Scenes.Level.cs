@@ -77,6 +77,7 @@ public static partial class Scenes
         Obj(null, "場景").layer = LayerMask.NameToLayer("場景");
 
         LevelPlayerParts(gameUI);
+        BuildDamageNumber();
         LevelMonsters(gameUI);
         LevelStory(gameUI);
         LevelEffects(gameUI);

@@ -50,11 +50,11 @@ public static partial class Scenes
         marker.AddComponent<Animator>().AddParameter("SW", AnimatorControllerParameterType.Bool);
         marker.GetComponent<Image>().enabled = false;
 
-        // Head-up bars of the in-game UI, found by tag once the match shows them (Player_Sync_Value).
+        // Head-up bars of the in-game UI, found by tag once the match shows them (Player_Sync_Value);
+        // the HP one (Player_DownHP) is the HP frame's HPValue (Scenes.Effects.cs).
         GameObject inGame = gameUI.transform.FindChild("遊戲中UI").gameObject;
         GameObject head = UI(inGame, "頭像");
         UI(head, "Player_UpHP", typeof(Image)).tag = "Player_UpHP";
-        UI(head, "Player_DownHP", typeof(Image)).tag = "Player_DownHP";
         UI(head, "Player_DownMP", typeof(Image)).tag = "Player_DownMP";
 
         // A fall trigger below the start area with its save point on the way.

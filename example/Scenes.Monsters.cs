@@ -83,6 +83,7 @@ public static partial class Scenes
         root.AddComponent<傷害顯示And怪物AI>();
         var hit = root.AddComponent<攻擊判定Ver2>();
         hit.擊中距離 = shark ? 4 : 3;
+        hit.傷害數字 = DamageNumberPrefab;
         var sound = root.AddComponent<SoundAndMusicManager>();
         sound.配音種類F = 配音種類.效果音;
         sound.管理種類F = 管理種類.Clip;

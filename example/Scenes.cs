@@ -131,7 +131,7 @@ public static partial class Scenes
         GameObject internet = MenuButton(sub1, "網際網路", 1);
         GameObject wait = MenuButton(sub1, "等待連線", 1);
         GameObject join = MenuButton(sub1, "連接房間", 1);
-        GameObject back1 = MenuButton(sub1, "返回", 1);
+        GameObject back1 = MenuButton(sub1, "返回");   // in the group of 連線模式, which opened it
         UI(sub1, "區網IP", typeof(Text), typeof(UI_IP顯示));
         GameObject sub2 = UI(online, "子UI_2_輸入IP");
         GameObject ipField = UI(sub2, "請輸入IP", typeof(Image));
@@ -224,9 +224,6 @@ public static partial class Scenes
         Click(GameObject.Find("GameUI/選角介面/UIGroup/準備完成"));
         EngineHost.StepUntil(() => player.Charmov.gameObject.activeInHierarchy && player.主角Cam.activeInHierarchy, 600);
         EngineHost.StepSeconds(1f);
-        // 選擇角色.FixedUpdate reads Sync_SumState's Text for the few frames after the lobby is hidden
-        // and before it is disabled, and throws there (as it does in the engine); start counting after that.
-        EngineHost.Errors.Clear();
         return player;
     }
 }

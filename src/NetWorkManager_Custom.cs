@@ -160,6 +160,8 @@ public class NetWorkManager_Custom : UnityEngine.Networking.NetworkManager
             SoundAndMusicManager.效果音Volume = 1f;
             PlayerPrefs.SetFloat("滑鼠靈敏度", 1f);
             PlayerPrefs.SetFloat("搖桿靈敏度", 1f);
+            SoundAndMusicManager.靈敏度_Mouse = 1f;
+            SoundAndMusicManager.靈敏度_JoyStick = 1f;
 
             Screen.SetResolution(PlayerPrefs.GetInt("X解析"), PlayerPrefs.GetInt("Y解析"), PlayerPrefs.GetInt("全螢幕") == 1 ? true : false);
         }

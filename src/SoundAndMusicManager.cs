@@ -31,10 +31,12 @@ public class SoundAndMusicManager : MonoBehaviour {
             // sets a value.
             背景音Volume = PlayerPrefs.GetFloat("背景音量");
             效果音Volume = PlayerPrefs.GetFloat("效果音量");
+            靈敏度_Mouse = PlayerPrefs.GetFloat("滑鼠靈敏度");
+            靈敏度_JoyStick = PlayerPrefs.GetFloat("搖桿靈敏度");
         }
         else if(配音種類F == 配音種類.管理者)
         {
-            // The parent's name decides which volume this scrollbar shows.
+            // The parent's name decides which value this scrollbar shows.
             if (transform.parent.gameObject.name == "背景音")
             {
                 GetComponent<Scrollbar>().value = 背景音Volume;
@@ -43,6 +45,16 @@ public class SoundAndMusicManager : MonoBehaviour {
             if (transform.parent.gameObject.name == "特效音")
             {
                 GetComponent<Scrollbar>().value = 效果音Volume;
+            }
+
+            if (transform.parent.gameObject.name == "滑鼠")
+            {
+                GetComponent<Scrollbar>().value = 靈敏度_Mouse;
+            }
+
+            if (transform.parent.gameObject.name == "搖桿")
+            {
+                GetComponent<Scrollbar>().value = 靈敏度_JoyStick;
             }
 
         

@@ -89,13 +89,14 @@ public class 選擇角色 : MonoBehaviour
                 投射人物Cam.distance = FollowTag.lineSpacing;
                 
             }
-            if (準備完成lach.lach && UISent != null)
+            // Once the match is under way (isdone) the lobby's children are off and nothing is sent.
+            if (準備完成lach.lach && UISent != null && !isdone)
             {
                 UISent.UpdateState(UISent.isServer, "READY");
                 UISent.Sync_SumState.GetComponentInChildren<Text>().text = "作戰準備完成";
             }
 
-            else if (!準備完成lach.lach&&!離開遊戲lach.lach)
+            else if (!準備完成lach.lach&&!離開遊戲lach.lach&&!isdone)
             {
                 UISent.UpdateState(UISent.isServer, "PREPARE");
                 UISent.Sync_SumState.GetComponentInChildren<Text>().text = "作戰準備中.......";

@@ -47,6 +47,14 @@ public class 傷害顯示And怪物AI : NetworkBehaviour {
 
         hp.HpValue -= 傷害;
 
+        // The host shows the damage above the monster on every peer.
+        GameObject 傷害數字 = 目標.GetComponent<攻擊判定Ver2>().傷害數字;
+        if (isServer && 傷害數字 != null) {
+            GameObject 數字 = Instantiate(傷害數字, 目標.transform.position + Vector3.up * 2, Quaternion.identity) as GameObject;
+            數字.GetComponent<數字特效>().數字 = Mathf.RoundToInt(傷害);
+            NetworkServer.Spawn(數字);
+        }
+
         // The battle music plays while any hit monster is still alive.
         if (!戰鬥中) {
             戰鬥中 = true;

@@ -83,6 +83,14 @@ public class MenuTests
         Assert.True(online.HighlightedPic.color.a > 0.5f);              // fading in
         Assert.True(wait.GetComponent<Button>().enabled && wait.GetComponent<MainMenuEventTriggerCtrl>().enabled);
 
+        // The sub-menu's 返回 lets 連線模式 go: the sub-buttons are off again.
+        Scenes.Click(GameObject.Find(Menu + "連線模式/子UI_1/返回"));
+        EngineHost.Step();
+        Assert.False(online.lach);
+        Assert.False(wait.GetComponent<Button>().enabled);
+        Scenes.Click(online.gameObject);
+        EngineHost.Step();
+
         // 遊戲設定 latches in the same group: 連線模式 lets go, the settings panel opens; its 返回 closes it.
         GameObject panel = GameObject.Find("MenuCanvas").GetComponent<MainMenuStart>().設定選單;
         Scenes.Click(GameObject.Find(Menu + "遊戲設定"));
@@ -129,7 +137,7 @@ public class MenuTests
         // The sliders' value-changed events (inspector) call the managers' setters.
         var sliders = new[] { "Label_音量大小/背景音", "Label_音量大小/特效音", "Label_鏡頭靈敏度/滑鼠", "Label_鏡頭靈敏度/搖桿" }
             .Select(n => Scenes.Get<SoundAndMusicManager>(panel + n + "/Scrollbar")).ToArray();
-        Assert.Equal(1f, sliders[0].GetComponent<Scrollbar>().value);  // shows the volume
+        Assert.All(sliders, m => Assert.Equal(1f, m.GetComponent<Scrollbar>().value));   // show the first run's values
         float[] values = { 0.25f, 0.5f, 0.3f, 0.7f };
         for (int i = 0; i < 4; i++) sliders[i].GetComponent<Scrollbar>().value = values[i];
         sliders[0].設定背景音(); sliders[1].設定效果音(); sliders[2].設定滑鼠靈敏度(); sliders[3].設定搖桿靈敏度();
@@ -140,6 +148,17 @@ public class MenuTests
         EngineHost.StepSeconds(2.1f);                                  // the sources resync every second
         Assert.Equal(0.25f, Scenes.Get<AudioSource>("MenuBGM").volume);
         Assert.Equal(0.5f, Scenes.Get<AudioSource>("SoundPlayer").volume);
+
+        // A restart (a new process's statics, the saved values kept): the sensitivities are read back
+        // and their bars show them.
+        SoundAndMusicManager.靈敏度_Mouse = SoundAndMusicManager.靈敏度_JoyStick = 1f;
+        EngineHost.LoadScene(0);
+        EngineHost.Step();
+        Assert.Equal(0.3f, SoundAndMusicManager.靈敏度_Mouse);
+        Assert.Equal(0.7f, SoundAndMusicManager.靈敏度_JoyStick);
+        Scenes.Click(GameObject.Find(Menu + "遊戲設定"));
+        EngineHost.Step();
+        Assert.Equal(new[] { 0.3f, 0.7f }, new[] { "滑鼠", "搖桿" }.Select(n => Scenes.Get<Scrollbar>(panel + "Label_鏡頭靈敏度/" + n + "/Scrollbar").value));
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -261,6 +280,7 @@ public class MenuTests
         Assert.False(lobby.GetComponent<選擇角色>().enabled);
         Assert.False(lobby.GetComponent<CursorCtrl>().enabled);
         Assert.False(Scenes.Get<Image>("GameUI/黑頻UI").enabled);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

@@ -38,6 +38,10 @@ public class MonsterTests
         Image trail = fish.GetComponentInChildren<UI_ImageChangeLerp>().GetComponent<Image>();
         Assert.InRange(trail.fillAmount, 0.95f, 0.999f);
         Assert.Equal(battle + 1, MajorityBattleBGMCtrl.counterBeHitMonSterCount);
+        數字特效 number = Assert.Single(Object.FindObjectsOfType<數字特效>());   // the damage, spawned above the monster
+        Assert.Equal(100, number.數字);
+        Assert.True(number.GetComponent<NetworkIdentity>().netId.Value > 0);
+        Assert.True(number.transform.position.y > fish.transform.position.y);
 
         // combo step 3: two more hits at 0.1 s and 0.3 s
         pa.SetFloat("comboState", 3);
@@ -54,6 +58,7 @@ public class MonsterTests
         EngineHost.EnterState(pa, ScriptableObject.CreateInstance<攻擊判定開或關>());
         EngineHost.Step(2);
         Assert.True(hp.HpValue <= 0);
+        Assert.Equal(new[] { 100, 100, 100, 800 }, Object.FindObjectsOfType<數字特效>().Select(n => n.數字).OrderBy(n => n));
         Assert.Equal(0, hp.HpImage.fillAmount);
         Assert.True(ai.GetBool("已死亡"));
         Assert.Equal(battle, MajorityBattleBGMCtrl.counterBeHitMonSterCount);
