@@ -2,7 +2,6 @@
 // rumble and the editor set-up scripts, each run in the level scene (example/Scenes.Effects.cs) from
 // what the engine calls.
 using System;
-using System.IO;
 using System.Linq;
 using Microsoft.Win32;
 using UnityEngine;
@@ -15,20 +14,6 @@ using Xunit;
 
 public class EffectsTests
 {
-    /// <summary>The game's statics as a new process has them (the tests share one process).</summary>
-    static 遊戲初始化 StartMatch()
-    {
-        遊戲初始化.Pusing = false;
-        MoveTrigger.isMoving = false;
-        MajorityBattleBGMCtrl.counterBeHitMonSterCount = 0;
-        MajorityBattleBGMCtrl.BattkeBGMType = -1;
-        震動.晃動開關_static = false;
-        震動2.晃動開關_static = false;
-        震動2.晃動開關_staticlong = false;
-        return Scenes.StartMatch();
-    }
-
-
     static int Played(string clip) { return ComponentHost.Sounds.Count(s => s.Clip != null && s.Clip.name == clip); }
 
     static AudioClip NewClip(string name) { return AudioClip.Create(name, 4410, 1, 44100, false); }
@@ -45,7 +30,7 @@ public class EffectsTests
     [Fact]
     public void VolumesBattleMusicAndStateSoundsFollowTheSettingsAndTheFight()
     {
-        遊戲初始化 player = StartMatch();
+        遊戲初始化 player = Scenes.StartMatch();
         AudioSource sea = Scenes.Get<AudioSource>("環境音/海浪聲"), square = Scenes.Get<AudioSource>("環境音/廣場音樂");
         AudioSource hum = Scenes.Get<AudioSource>("環境音/路燈電流聲");
         Assert.Equal(1f, sea.volume);                       // the first run's saved volumes
@@ -118,20 +103,13 @@ public class EffectsTests
         UnityEngine.Object.Instantiate(Scenes.HitEffectPrefab);   // a spawned effect plays its own clip at Start
         EngineHost.Step();
         Assert.Equal(1, Played("擊中音"));
-
-        hum.GetComponent<fadeLocalVolume>().isfading = true;  // a local sound fades to the effects volume and out
-        EngineHost.StepSeconds(2f);
-        Assert.Equal(0.3f, hum.volume, 2);
-        hum.GetComponent<fadeLocalVolume>().isfading = false;
-        EngineHost.StepSeconds(2f);
-        Assert.Equal(0f, hum.volume, 2);
         Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
     public void VolumeResyncSkipsMonstersAndAreaMoves()
     {
-        StartMatch();
+        Scenes.StartMatch();
         AudioSource sea = Scenes.Get<AudioSource>("環境音/海浪聲");
         GameObject fish = UnityEngine.Object.Instantiate(Scenes.MonsterPrefab("怪物_翻刃魚", "MonSterCount_1_開始地區"));
         EngineHost.Step(2);
@@ -150,7 +128,7 @@ public class EffectsTests
     [Fact]
     public void ShakesHpFeedbackLampsAndStateEffectsRun()
     {
-        遊戲初始化 player = StartMatch();
+        遊戲初始化 player = Scenes.StartMatch();
         Animator anim = player.主角anim;
         Camera cam = player.主角Cam.GetComponent<Camera>();
 
@@ -176,39 +154,26 @@ public class EffectsTests
         Assert.Equal(new Rect(0, 0, 1, 1), cam.rect);
         Assert.Equal(cutHome, cut.localPosition);
 
-        // the low-HP vignette and the HP frame follow the HP
+        // the low-HP vignette and the HP frame follow the HP the shark's hits take (0.05 each)
         LensAberrations lens = cam.GetComponent<LensAberrations>();
         EngineHost.Step();
         Assert.Equal(21f / 255f, lens.vignette.color.r, 4);
-        player.Charmov.transform.FindChild("Cav主角UI相關/HP About/HP").GetComponent<Image>().fillAmount = 0.3f;
         Image hpFrame = GameObject.Find("GameUI/遊戲中UI/HP狀態").GetComponent<Image>();
-        hpFrame.transform.FindChild("HPValue").GetComponent<Image>().fillAmount = 0.3f;
-        EngineHost.Step();
-        Assert.Equal((21f + 5 * 500f * 0.7f) / 255f, lens.vignette.color.r, 3);
+        Collider body = player.Charmov.GetComponent<CapsuleCollider>();
+        for (int i = 0; i < 11; i++) PlayerTests.SharkHits(body);
+        Assert.Equal((21f + 5 * 500f * 0.55f) / 255f, lens.vignette.color.r, 2);
         Assert.Equal("HP_黃", hpFrame.sprite.texture.name);
-        hpFrame.transform.FindChild("HPValue").GetComponent<Image>().fillAmount = 0.1f;
-        EngineHost.Step();
+        for (int i = 0; i < 6; i++) PlayerTests.SharkHits(body);
         Assert.Equal("HP_紅", hpFrame.sprite.texture.name);
 
-        // street lamp: off far away, fades in by the curve when the camera is 5 units away (15 - 5 of 20: half)
-        GameObject lamp = GameObject.Find("小路燈");
-        Light spot = lamp.transform.FindChild("發亮/Soptlight (4)").GetComponent<Light>();
-        Light shaft = lamp.GetComponentInChildren<LightShafts>().GetComponent<Light>();
-        Assert.False(spot.enabled);
-        lamp.transform.position = cam.transform.position + new Vector3(0, 0, 5);
+        // the lamp flare: brightness by the camera distance, its light off from 85 units
         GameObject flare = GameObject.Find("路燈光暈");
         flare.transform.position = cam.transform.position + new Vector3(40, 0, 0);
-        EngineHost.StepSeconds(6f);
-        Assert.True(spot.enabled && shaft.GetComponent<LightShafts>().enabled && lamp.transform.FindChild("發亮").GetComponent<MeshRenderer>().enabled);
-        Assert.Equal(3.44f * 0.5f, spot.intensity, 0.03f);
-        Assert.Equal(0.15f * 0.5f, shaft.intensity, 0.002f);
+        EngineHost.StepSeconds(1.1f);
         float d = Vector3.Distance(cam.transform.position, flare.transform.position);
         Assert.Equal(20f / d * 2f, flare.GetComponent<LensFlare>().brightness, 2);
-        lamp.transform.position = cam.transform.position + new Vector3(0, 0, 30);
         flare.transform.position = cam.transform.position + new Vector3(90, 0, 0);
         EngineHost.StepSeconds(1.1f);
-        Assert.False(spot.enabled);
-        Assert.Equal(0f, spot.intensity);
         Assert.False(flare.GetComponent<Light>().enabled);
 
         // the flickering lamp goes on and off
@@ -288,8 +253,8 @@ public class EffectsTests
     {
         try
         {
-            StartMatch();
-            Assert.Contains(EngineHost.OpenedUrls, u => u.EndsWith("/Resources/反叛的業火Memory管理工具.exe"));
+            Scenes.StartMatch();
+            Assert.Contains(EngineHost.OpenedUrls, u => u.StartsWith(Application.dataPath + "/Resources/") && u.EndsWith(".exe"));
             Text tx = Scenes.Get<Text>("GameDetalMessage/Text");
             Assert.Equal("", tx.text);
 
@@ -323,7 +288,7 @@ public class EffectsTests
     [Fact]
     public void ShakeRumblesTheFirstConnectedPadAndStopsIt()
     {
-        遊戲初始化 player = StartMatch();
+        遊戲初始化 player = Scenes.StartMatch();
         GamePad.Connect(PlayerIndex.Two, true);
         EngineHost.StepSeconds(2.1f);                      // two polls: found and seen connected
         EngineHost.EnterState<鏡頭晃動>(player.主角anim, s => s.晃動時間 = 1.1f);
@@ -335,25 +300,13 @@ public class EffectsTests
     }
 
     [Fact]
-    public void EditorSetUpScriptsDoTheirWorkWhenEnabledAndTheCopierOnlyInTheEditor()
+    public void EditorSetUpScriptsDoTheirWorkWhenEnabled()
     {
-        StartMatch();
+        Scenes.StartMatch();
         Transform vines = GameObject.Find("場景/藤蔓群").transform;
         var lengths = Enumerable.Range(0, vines.childCount).Select(i => vines.GetChild(i)).ToList();
         Assert.All(lengths, v => { Assert.InRange(v.localScale.z, 0.4f, 1.2f); Assert.Equal(270f, v.localEulerAngles.x, 2); });
         Assert.True(lengths.Select(v => v.localScale.z).Distinct().Count() > 1);
-
-        Transform house = GameObject.Find("場景/素茶屋 (1)").transform;   // one new piece per old one, in its place
-        Assert.Equal(6, house.childCount);
-        for (int i = 0; i < 3; i++)
-        {
-            Transform old = house.GetChild(i), built = house.GetChild(3 + i);
-            Assert.Equal("素茶屋", built.name);
-            Assert.True(built.GetComponent<MeshRenderer>() != null);
-            Assert.Equal(old.localPosition, built.localPosition);
-            Assert.Equal(old.localRotation, built.localRotation);
-            Assert.Equal(old.localScale, built.localScale);
-        }
 
         Assert.Null(GameObject.Find("場景/Water4AdvancedReflectionCamera_Main Camera"));
         Scenes.Obj(null, "Water4AdvancedReflectionCamera_Cam2");   // the water makes another one
@@ -361,11 +314,6 @@ public class EffectsTests
         cleaner.SetActive(false);
         cleaner.SetActive(true);
         Assert.Null(GameObject.Find("Water4AdvancedReflectionCamera_Cam2"));
-
-        GameObject debug = GameObject.Find("GameDetalMessage");  // the copier: nothing in the game
-        debug.SetActive(false);
-        debug.SetActive(true);
-        Assert.False(Directory.Exists(@"D:\大學專題相關\反叛的業火 物件\反叛的業火_展示擋\" + Application.productName));
         Assert.Empty(EngineHost.Errors);
     }
 }

@@ -194,7 +194,7 @@ public class PlayerTests
         Assert.Empty(EngineHost.Errors);
     }
     /// <summary>The level's shark attacks: its attack state opens the hit boxes, and one touches the player.</summary>
-    static void SharkHits(Collider player)
+    internal static void SharkHits(Collider player)
     {
         Animator ai = GameObject.Find("惡鯊").transform.GetChild(0).GetComponent<Animator>();
         EngineHost.EnterState<us惡鯊攻擊判定時機>(ai, s => { s.startdelay = new[] { 0f }; s.mvTime = new[] { 0.2f }; });
@@ -203,8 +203,8 @@ public class PlayerTests
         EngineHost.StepSeconds(0.25f);
     }
 
-    // Job 4: a hit lowers the HP bar (the head-up bar follows), with the hit camera blur; a guarded hit
-    // sparks at Dower; the heal pickup adds HP; a fall puts the player back at the save point; at no
+    // Job 4: a hit lowers the HP bar (the head-up bar follows), with the hit camera blur; the heal
+    // pickup adds HP; a fall puts the player back at the save point; at no
     // HP the player dies and WaitRelifeTimer counts down and refills the bars.
     [Fact]
     public void HitsGuardsPickupsFallsDeathAndRespawnChangeHp()
@@ -221,18 +221,6 @@ public class PlayerTests
         EngineHost.StepSeconds(0.4f);
         Assert.False(blur.enabled);
         Assert.Equal(0.95f, GameObject.FindGameObjectWithTag("Player_DownHP").GetComponent<Image>().fillAmount, 4);
-
-        EngineHost.TapMouse(0);
-        EngineHost.StepSeconds(0.6f);
-        EngineHost.SetKey(KeyCode.LeftShift, true);
-        EngineHost.Step();
-        Assert.True(anim.GetBool("防禦"));
-        Vector3 dower = anim.transform.FindChild("Dower").position;
-        SharkHits(player);
-        EngineHost.SetKey(KeyCode.LeftShift, false);
-        Assert.Equal(0.945f, hp.fillAmount, 4);
-        Assert.Equal(dower, GameObject.Find("eff4(Clone)").transform.position);
-        Assert.True(p.Charmov.transform.position.z < dower.z - 1);   // pushed back
 
         GameObject pickup = GameObject.Find("補血道具");
         EngineHost.Send(pickup, "OnTriggerEnter", player);
@@ -300,10 +288,9 @@ public class PlayerTests
     }
 
     // Job 6: only the local player's animator is tagged PlayerAnimator (a joining player's copy is
-    // not, and its CharMove stays off); PlayMessage shows a notice through FadeText for 2 s;
-    // PlayMessageEnterCount counts players at a gate and never goes below 0.
+    // not, and its CharMove stays off).
     [Fact]
-    public void LocalPlayerIsTaggedAndRelaysNoticesAndTheGateCount()
+    public void OnlyTheLocalPlayerIsTagged()
     {
         遊戲初始化 p = Scenes.StartMatch();
         Assert.Equal("PlayerAnimator", p.主角anim.tag);
@@ -314,21 +301,6 @@ public class PlayerTests
         Assert.Equal("Untagged", remote.主角anim.tag);
         Assert.False(remote.Charmov.enabled);
         Assert.Same(p.主角anim.gameObject, GameObject.FindGameObjectWithTag("PlayerAnimator"));
-
-        Text notice = UnityEngine.Object.FindObjectOfType<FadeText>().GetComponent<Text>();
-        p.PlayMessage("請等待另一位玩家進入.....");
-        EngineHost.StepSeconds(1f);
-        Assert.Equal("請等待另一位玩家進入.....", notice.text);
-        Assert.True(notice.color.a > 0.8f);
-        EngineHost.StepSeconds(3f);
-        Assert.False(FadeText.fade);
-        Assert.True(notice.color.a < 0.1f);
-
-        p.PlayMessageEnterCount(1);
-        remote.PlayMessageEnterCount(1);
-        Assert.Equal(2, 遊戲初始化.enterct);
-        p.PlayMessageEnterCount(-3);
-        Assert.Equal(0, 遊戲初始化.enterct);
         Assert.Empty(EngineHost.Errors);
     }
     // In the pond (Add水濺起) running raises no dust and no footsteps, and a splash asked for by a

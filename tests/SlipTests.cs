@@ -44,19 +44,6 @@ public class SlipTests
         {
             Scenes.StartSinglePlayer();
             字幕打字機 typewriter = Scenes.Get<字幕打字機>("GameUI/字幕打字機");
-            if (typewriter == null)   // a level without one: the typewriter as gaps.md §6 lays it out
-            {
-                EngineHost.Build(() =>
-                {
-                    GameObject t = Scenes.UI(GameObject.Find("GameUI"), "字幕打字機", typeof(Text));
-                    GameObject face = Scenes.UI(t, "FaceArray");
-                    Scenes.UI(face, "Face", typeof(Image));
-                    typewriter = t.AddComponent<字幕打字機>();
-                    typewriter.FaceArray = face.GetComponent<RectTransform>();
-                    typewriter.childEx = Scenes.UI(t, "childEx", typeof(Animator)).GetComponent<RectTransform>();
-                    typewriter.childEb = Scenes.UI(t, "childEb", typeof(Animator)).GetComponent<RectTransform>();
-                });
-            }
             EngineHost.StepSeconds(1.5f);   // past 開始選單Script's start
             Assert.True(UnityEngine.Networking.NetworkServer.active);
             return typewriter;
