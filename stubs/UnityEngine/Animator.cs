@@ -20,10 +20,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string stateName;
-        internal float len, time;
+        internal float len;
         public float length { get { return len; } }
-        public float normalizedTime { get { return len > 0 ? time / len : 0; } }
-        public bool IsName(string name) { return stateName == name; }
     }
 
     public class Animator : Behaviour
@@ -67,13 +65,6 @@ namespace UnityEngine
         {
             foreach (AnimatorControllerParameter p in declared)
                 if (p.type == AnimatorControllerParameterType.Trigger) values[p.name] = false;
-            for (int i = 0; i < states.Count; i++)
-            {
-                var s = states[i];
-                AnimatorStateInfo info = s.Value;
-                info.time += Time.deltaTime;
-                states[i] = new KeyValuePair<StateMachineBehaviour, AnimatorStateInfo>(s.Key, info);
-            }
             foreach (var s in states.ToArray())
                 try { s.Key.OnStateUpdate(this, s.Value, 0); } catch (Exception e) { Engine.LogException(e); }
         }

@@ -169,16 +169,13 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        internal int w, h;
         protected Texture() { }
-        public int width { get { return w; } }
-        public int height { get { return h; } }
     }
 
     public class Texture2D : Texture
     {
         Texture2D() { }
-        public Texture2D(int width, int height) { w = width; h = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public sealed class Sprite : Object
@@ -430,8 +427,8 @@ namespace UnityEngine
     // ---------------------------------------------------------------- audio
 
     /// <summary>An audio source. Play makes isPlaying true until the clip's length has gone by
-    /// (real time, scaled by |pitch|), for ever while looping or when the clip is 0 s long, or until
-    /// Stop. Disabling the source or its object stops it; becoming active with playOnAwake set and a
+    /// (real time, scaled by |pitch|), or for ever while looping or when the clip is 0 s long.
+    /// Disabling the source or its object stops it; becoming active with playOnAwake set and a
     /// clip plays it (checked at the end of each frame and whenever the source is used). One-shots
     /// do not change isPlaying; every start is written to UnityStandIn.ComponentHost.Sounds.</summary>
     public sealed class AudioSource : Behaviour
@@ -464,18 +461,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { Sync(); return Running(); } }
 
-        /// <summary>Playback position in seconds (0 when not playing).</summary>
-        public float time
-        {
-            get
-            {
-                Sync();
-                if (!Running()) return 0f;
-                double e = Elapsed(), len = clipRef.length;
-                return (float)(len > 0 && looping ? e % len : e);
-            }
-        }
-
         public void Play()
         {
             Sync();
@@ -483,8 +468,6 @@ namespace UnityEngine
             if (clipRef == null) return;
             Begin();
         }
-
-        public void Stop() { Sync(); playing = false; }
 
         public void PlayOneShot(AudioClip clip)
         {
@@ -714,9 +697,6 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
         // The built-in layers and the project's user layer 場景 (taken as layer 8, the first user layer).
         static readonly Dictionary<string, int> layers = new Dictionary<string, int>
         {

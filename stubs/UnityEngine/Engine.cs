@@ -389,7 +389,7 @@ namespace UnityEngine
             var g = src.tr is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
             g.tag = src.tag; g.layer = src.layer; g.activeFlag = src.activeFlag;
             g.tr.localPosition = src.tr.localPosition; g.tr.localRotation = src.tr.localRotation; g.tr.localScale = src.tr.localScale;
-            if (src.tr is RectTransform) { var a = (RectTransform)src.tr; var b = (RectTransform)g.tr; b.sizeDelta = a.sizeDelta; b.pivot = a.pivot; }
+            if (src.tr is RectTransform) { var a = (RectTransform)src.tr; var b = (RectTransform)g.tr; b.sizeDelta = a.sizeDelta; }
             map[src] = g; map[src.tr] = g.tr;
             foreach (Component c in src.components.Skip(1))
             {

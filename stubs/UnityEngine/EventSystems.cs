@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI event system (UnityEngine.EventSystems: UIBehaviour, EventSystem,
 // BaseEventData); own code, written from the game scripts' calls. There is no pointer raycasting:
 // the host calls a script's pointer callbacks itself (EngineHost.Call(script, "OnPointerEnter",
-// new BaseEventData(null))) and clicks a Button with button.onClick.Invoke().
+// new object[] { null })) and clicks a Button with button.onClick.Invoke().
 namespace UnityEngine.EventSystems
 {
     /// <summary>Base of the UI components (Graphic, Selectable, EventSystem).</summary>
@@ -17,6 +17,5 @@ namespace UnityEngine.EventSystems
     /// <summary>Data handed to an event callback (MainMenuEventTriggerCtrl.OnPointerEnter/Click/Exit).</summary>
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
     }
 }

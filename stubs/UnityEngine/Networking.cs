@@ -66,8 +66,6 @@ namespace UnityEngine.Networking
         public bool Equals(NetworkInstanceId other) { return value == other.value; }
         public override bool Equals(object obj) { return obj is NetworkInstanceId && Equals((NetworkInstanceId)obj); }
         public override int GetHashCode() { return (int)value; }
-        public static bool operator ==(NetworkInstanceId a, NetworkInstanceId b) { return a.value == b.value; }
-        public static bool operator !=(NetworkInstanceId a, NetworkInstanceId b) { return a.value != b.value; }
         public override string ToString() { return value.ToString(); }
     }
 
@@ -353,11 +351,6 @@ namespace UnityEngine.Networking
         /// <summary>True from StartHost/StartClient until the host or client stops, connected or not.</summary>
         public static bool active { get; private set; }
 
-        readonly bool reached;
-        internal NetworkClient(bool reached) { this.reached = reached; }
-        /// <summary>Whether this client reached a host (and has not stopped since).</summary>
-        public bool isConnected { get { return reached && connected; } }
-
         internal static void Start(bool isConnected) { active = true; connected = isConnected; }
         internal static void Stop() { active = false; connected = false; }
         internal static void Reset() { Stop(); }
@@ -437,7 +430,7 @@ namespace UnityEngine.Networking
             NetworkServer.Start();
             NetworkClient.Start(true);
             GoOnline();
-            return new NetworkClient(true);
+            return new NetworkClient();
         }
 
         /// <summary>Connects only to a host started in this process that listens on the same port, at
@@ -452,7 +445,7 @@ namespace UnityEngine.Networking
                 && (IsLoopback(address) || address == Normalise(host.m_NetworkAddress));
             NetworkClient.Start(reached);
             if (reached) GoOnline();
-            return new NetworkClient(reached);
+            return new NetworkClient();
         }
 
         /// <summary>Stops the server and the client, stops listening, and goes back to the offline scene

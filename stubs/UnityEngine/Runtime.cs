@@ -43,7 +43,6 @@ namespace UnityEngine
         static HashSet<string> prevButtons = new HashSet<string>(), downButtons = new HashSet<string>();
         static bool[] prevMouse = new bool[3], downMouse = new bool[3];
         internal static readonly List<Action> afterFrame = new List<Action>();
-        public static Vector3 mousePosition { get; internal set; }
 
         internal static void BeginFrame()
         {
@@ -64,7 +63,6 @@ namespace UnityEngine
             keys.Clear(); buttons.Clear(); axes.Clear(); afterFrame.Clear();
             prevKeys.Clear(); downKeys.Clear(); prevButtons.Clear(); downButtons.Clear();
             for (int i = 0; i < 3; i++) mouse[i] = prevMouse[i] = downMouse[i] = false;
-            mousePosition = Vector3.zero;
         }
 
         internal static KeyCode Parse(string name)
@@ -75,7 +73,6 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode k) { return keys.Contains(k); }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
         public static bool GetKeyDown(KeyCode k) { return downKeys.Contains(k); }
         public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
         public static bool GetButton(string name) { return buttons.Contains(name) || GetAxis(name) != 0; }
@@ -116,10 +113,8 @@ namespace UnityEngine
         internal static readonly List<string> openedUrls = new List<string>();
         internal static bool quitRequested;
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static string productName = "Game";
         public static string dataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
-        public static int loadedLevel { get { return Engine.loadedLevel; } }
         public static void LoadLevel(int index) { Engine.pendingLoad = index; }
         public static void OpenURL(string url) { openedUrls.Add(url); }
         public static void Quit() { quitRequested = true; }
@@ -157,7 +152,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; } = "";
-        public byte[] bytes { get; internal set; } = new byte[0];
     }
 
     /// <summary>Reads the project's Resources folder (copied beside the program): a text file is a TextAsset,
@@ -189,7 +183,7 @@ namespace UnityEngine
             {
                 if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
                 byte[] b = File.ReadAllBytes(file);
-                o = new TextAsset { text = new UTF8Encoding(false).GetString(b).TrimStart('\uFEFF'), bytes = b };
+                o = new TextAsset { text = new UTF8Encoding(false).GetString(b).TrimStart('\uFEFF') };
             }
             else
             {
@@ -208,7 +202,6 @@ namespace UnityEngine
             return Directory.GetFiles(d, "*", SearchOption.AllDirectories).OrderBy(f => Path.GetFileName(f), StringComparer.Ordinal);
         }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type type)
         {
@@ -219,7 +212,6 @@ namespace UnityEngine
                 if (Path.GetFileNameWithoutExtension(f) == name) { Object o = Asset(f, type); if (o != null) return o; }
             return null;
         }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
         public static Object[] LoadAll(string path, Type type)
         {
@@ -237,7 +229,6 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
@@ -248,22 +239,10 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke()
         {
             foreach (UnityAction a in listeners.ToArray())
                 try { a(); } catch (Exception e) { Engine.LogException(e); }
-        }
-    }
-
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> a in listeners.ToArray())
-                try { a(arg0); } catch (Exception e) { Engine.LogException(e); }
         }
     }
 }

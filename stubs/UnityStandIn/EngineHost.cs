@@ -60,7 +60,6 @@ namespace UnityStandIn
         /// OnLevelWasLoaded) or on a load.</summary>
         public static void LoadScene(int index) { Engine.LoadNow(index); }
         public static int LoadedLevel { get { return Engine.loadedLevel; } }
-        public static event Action<int> LevelLoaded { add { Engine.LevelLoaded += value; } remove { Engine.LevelLoaded -= value; } }
 
         /// <summary>Builds objects as one scene: their Awake and OnEnable run once all are built.</summary>
         public static void Build(Action build)
@@ -91,7 +90,6 @@ namespace UnityStandIn
         public static void SetButton(string name, bool down) { if (down) UnityEngine.Input.buttons.Add(name); else UnityEngine.Input.buttons.Remove(name); }
         public static void SetAxis(string name, float value) { UnityEngine.Input.axes[name] = value; }
         public static void SetMouseButton(int button, bool down) { UnityEngine.Input.mouse[button] = down; }
-        public static void SetMousePosition(Vector3 position) { UnityEngine.Input.mousePosition = position; }
 
         /// <summary>Holds a key for the coming frame only.</summary>
         public static void TapKey(KeyCode key) { SetKey(key, true); UnityEngine.Input.afterFrame.Add(() => SetKey(key, false)); }
