@@ -23,6 +23,6 @@ public class 數字特效 : NetworkBehaviour
 					// A drop in the synced value snaps the display down at once instead of easing.
 					數字tmp = 數字;
 			}
-			TargetText.text = Mathf.Floor(數字tmp).ToString();
+			TargetText.text = Mathf.RoundToInt(數字tmp).ToString();
 	}
 }

@@ -223,7 +223,7 @@ public class EffectsTests
         Text numText = number.GetComponentInChildren<Text>();
         Assert.InRange(int.Parse(numText.text), 1, 200);
         EngineHost.StepSeconds(2f);
-        Assert.InRange(int.Parse(numText.text), 249, 250);
+        Assert.Equal("250", numText.text);
         number.GetComponent<數字特效>().數字 = 10;
         EngineHost.Step();
         Assert.Equal("10", numText.text);
