@@ -242,10 +242,11 @@ public class CharMove : MonoBehaviour {
         if (CameraMouseMoveLocker || Mathf.Abs(Input.GetAxis("Right Joy Ver")) >= 0.5f)
         {
 
-            // Uses fixedDeltaTime, a constant step, so pitch speed does not follow frame time.
+            // The mouse moves the pitch by a constant step per unit of mouse motion; the held stick
+            // moves it by frame time, so its speed does not follow the frame rate.
             // Height stays within −1..5.
             smoothfw.height -= Input.GetAxis("Mouse Y") * Time.fixedDeltaTime * 5 * SoundAndMusicManager.靈敏度_Mouse;
-            smoothfw.height -= Input.GetAxis("Right Joy Ver") * Time.fixedDeltaTime * 10 * SoundAndMusicManager.靈敏度_JoyStick;
+            smoothfw.height -= Input.GetAxis("Right Joy Ver") * Time.deltaTime * 10 * SoundAndMusicManager.靈敏度_JoyStick;
             smoothfw.height = Mathf.Clamp(smoothfw.height, -1, 5);
 
         }
@@ -394,9 +395,9 @@ public class CharMove : MonoBehaviour {
 
             if (ctrl.isGrounded)
             {
-                // Matches the combo float by its string form, so only values printing exactly as
-                // these texts hit a case. 1.1, 2.1 and 5.1 deliberately do nothing.
-                switch (Convert.ToString(主角_Anim.GetFloat("combo"))) {
+                // Matches the combo float by its invariant string form, so only values printing
+                // exactly as these texts hit a case. 1.1, 2.1 and 5.1 deliberately do nothing.
+                switch (Convert.ToString(主角_Anim.GetFloat("combo"), System.Globalization.CultureInfo.InvariantCulture)) {
 case "0.6":
                         跳設定一次 = false;
                         順衝一次 = false;

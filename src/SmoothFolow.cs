@@ -33,16 +33,15 @@ public class SmoothFolow : MonoBehaviour
         currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
         Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
-        // Subtracting the negated height adds it, so campos.y is target.y + currentHeight until
-        // the final y override.
-        var campos = target.position - (currentRotation * Vector3.forward * distance + new Vector3(0, -currentHeight, 0));
+        // currentHeight is the camera's own y, so campos.y is currentHeight.
+        var campos = target.position - (currentRotation * Vector3.forward * distance + new Vector3(0, target.position.y - currentHeight, 0));
         transform.position = campos;
 
 
         if (use矯正)
         {
 
-            var fixVector = target.transform.position - new Vector3(0, -currentHeight, 0);
+            var fixVector = target.transform.position - new Vector3(0, target.position.y - currentHeight, 0);
             RaycastHit hit;
             if (Physics.Linecast(fixVector, transform.position, out hit))
             {

@@ -53,9 +53,9 @@ bool follow;
 	void Update () {
 	
 	if (follow) {
-		transform.position=Vector3.LerpUnclamped(transform.position,target.position,Time.deltaTime*lerpSpeed*2);
-         // lerpSpeed grows each frame, so the pickup accelerates toward the target.
-         lerpSpeed+=Time.fixedDeltaTime*lerpSpeed;
+		transform.position=Vector3.Lerp(transform.position,target.position,Time.deltaTime*lerpSpeed*2);
+         // lerpSpeed grows with time, so the pickup accelerates toward the target.
+         lerpSpeed+=Time.deltaTime*lerpSpeed;
 		
 if (Vector3.Distance(transform.position,target.position)<0.2f) {
 

@@ -18,6 +18,12 @@ public class 呼叫Skill2_TimerCounter : StateMachineBehaviour {
 
     public 集氣Type 集氣Typ;
 
+    /// <summary>
+    /// The running half-second wait, static like 集氣ing, so the Stop state's behaviour stops the
+    /// one the Start state's behaviour began.
+    /// </summary>
+    static IEnumerator 集氣Counter;
+
     override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
 
         myanim = animator;
@@ -26,13 +32,14 @@ public class 呼叫Skill2_TimerCounter : StateMachineBehaviour {
         switch (集氣Typ) {
             case 集氣Type.Start:
                 // Runs a single half-second wait, so each enter adds at most one charge level.
-                animator.GetComponent<UseTimeCounter>().StartCoroutine(Skill2Counter());
+                集氣Counter = Skill2Counter();
+                animator.GetComponent<UseTimeCounter>().StartCoroutine(集氣Counter);
                 集氣ing = true;
                 break;
 
             case 集氣Type.Stop:
                 //強制終止
-                animator.GetComponent<UseTimeCounter>().StopCoroutine(Skill2Counter());
+                if (集氣Counter != null) animator.GetComponent<UseTimeCounter>().StopCoroutine(集氣Counter);
                 集氣ing = false;
                 break;
 

@@ -14,6 +14,12 @@ public class 被打震動 : StateMachineBehaviour
     bool 震動ing = false;
     public float setTime = 0.3f;
     public float 幅度 = 2f;
+    /// <summary>
+    /// The resting position and the running shake loop, so a new hit stops the earlier loop and
+    /// puts the transform back before shaking from there.
+    /// </summary>
+    Vector3 oldLocPos;
+    IEnumerator 震動Loop;
 	// OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
 	override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
@@ -23,13 +29,15 @@ public class 被打震動 : StateMachineBehaviour
     IEnumerator 震動(Transform tr)
     {
         震動ing = true;
-        tr.GetComponent<UseTimeCounter>().StartCoroutine(震動Start(tr));
+        if (震動Loop != null) { tr.GetComponent<UseTimeCounter>().StopCoroutine(震動Loop); tr.localPosition = oldLocPos; }
+        震動Loop = 震動Start(tr);
+        tr.GetComponent<UseTimeCounter>().StartCoroutine(震動Loop);
         yield return new WaitForSeconds(setTime);
         震動ing = false;
     }
     IEnumerator 震動Start(Transform tr)
     {
-        Vector3 oldLocPos = tr.localPosition;
+        oldLocPos = tr.localPosition;
         while (震動ing)
         { 
             // Waiting zero seconds resumes on the next frame, so the offset is redrawn once per
@@ -44,5 +52,6 @@ public class 被打震動 : StateMachineBehaviour
             
         }
         tr.localPosition = oldLocPos;
+        震動Loop = null;
     }
 }

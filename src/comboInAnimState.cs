@@ -9,16 +9,18 @@ public class comboInAnimState : StateMachineBehaviour {
     public float statelatetime;
 
     bool passOneCall;
+    float enterTime;
    override public void OnStateEnter(Animator animator,AnimatorStateInfo stateInfo,int layerIndex){
 
        passOneCall = false;
+       enterTime = Time.time;
    }
 
 
    override public void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
    {
        //取得動畫撥放的秒數
-       float animTime = stateInfo.length;
+       float animTime = Time.time - enterTime;
 
        if (animTime < statelatetime || passOneCall)
            return;

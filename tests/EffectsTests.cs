@@ -142,6 +142,15 @@ public class EffectsTests
         Assert.False(震動.晃動開關_static);
         Assert.True(Vector3.Distance(target.position, move.position) < 0.01f);
 
+        // 被打震動: a second hit while the first shake runs still leaves the animator where it rests
+        Vector3 rest = anim.transform.localPosition;
+        var hitShake = EngineHost.EnterState<被打震動>(anim);
+        EngineHost.Step(3);
+        EngineHost.ExitState(anim, hitShake);
+        EngineHost.EnterState(anim, hitShake);
+        EngineHost.StepSeconds(1f);
+        Assert.Equal(rest, anim.transform.localPosition);
+
         // the sound array's shakes: the camera's rect (CamEpForRect) and the cutscene camera (震動2)
         Transform cut = GameObject.Find("過場鏡頭").transform;
         Vector3 cutHome = cut.localPosition;

@@ -145,7 +145,42 @@ public class PlayerTests
         Assert.InRange(Count("殘影"), 2, 4);
         EngineHost.StepSeconds(0.6f);
         Assert.Equal(0, Count("殘影"));
+
+        // A step whose state waits statelatetime takes a press only once that time has passed.
+        float combo = anim.GetFloat("combo");
+        EngineHost.EnterState<comboInAnimState>(anim, s => s.statelatetime = 0.3f);
+        EngineHost.TapMouse(0);
+        EngineHost.Step(2);
+        Assert.Equal(combo, anim.GetFloat("combo"), 3);
+        EngineHost.StepSeconds(0.3f);
+        EngineHost.TapMouse(0);
+        EngineHost.Step(2);
+        Assert.Equal(combo + 1, anim.GetFloat("combo"), 3);
         Assert.Empty(EngineHost.Errors);
+    }
+
+    // The grounded combo steps read "combo" the same under a locale whose decimal mark is a comma:
+    // at 3.1 the body turns toward the input.
+    [Fact]
+    public void ComboStepsTurnTheBodyUnderACommaDecimalLocale()
+    {
+        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            遊戲初始化 p = Scenes.StartMatch();
+            Animator anim = p.主角anim;
+            Transform body = anim.transform.parent;
+            SetFloatState(anim, "comboState", 3);
+            SetFloatState(anim, "combo", 3.1f);
+            Vector3 forward = body.forward;
+            EngineHost.SetAxis("Horizontal", 1);
+            EngineHost.StepSeconds(0.5f);
+            EngineHost.SetAxis("Horizontal", 0);
+            Assert.True(Vector3.Angle(forward, body.forward) > 5, "turned " + Vector3.Angle(forward, body.forward));
+            Assert.Empty(EngineHost.Errors);
+        }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
     }
     // Job 3: skill 2 charges one level each half second while held (sound, effect 5 at the shadow,
     // the charge circle at the new rate); gun mode on the weapon; SetSkilUI drives the skill HUD.
