@@ -186,11 +186,11 @@ public class MoveTrigger : MonoBehaviour
          && co.transform.GetChild(0).transform.GetChild(0).tag == "PlayerAnimator")
         {
             lockMesage = false;
-            lockAccessMesage = false;
             // Undoes the +1 made in Gogo when the player leaves before the move, so the other
-            // player's wait count stays correct.
-            if (!NetWorkManager_Custom.單機 && 遊戲初始化.enterct>0)
+            // player's wait count stays correct; a visit that made no +1 takes nothing back.
+            if (!NetWorkManager_Custom.單機 && lockAccessMesage && 遊戲初始化.enterct>0)
                 co.GetComponentInParent<遊戲初始化>().PlayMessageEnterCount(-1);
+            lockAccessMesage = false;
         }
     }
 

@@ -20,8 +20,8 @@ public class UpdateMessionInAnimator : StateMachineBehaviour
             return;
         }
 
-        // Only mission 1 fills the index table; for 2, 3 or any other ID it stays empty and
-        // indexing it below throws.
+        // Missions 1 to 3 index the panel's rows in hierarchy order; for any other ID the table
+        // stays empty and indexing it below throws.
         int[] messionSeqID = new int[0];
         switch (劇情Manager.sc.storytargetMessionID)
         {
@@ -29,8 +29,10 @@ public class UpdateMessionInAnimator : StateMachineBehaviour
                  messionSeqID = new int[] { 0, 1, 2,3,4,5 };//依照階層順序index
                 break;
             case 2:
+                 messionSeqID = new int[] { 0, 1, 2,3,4,5 };
                 break;
             case 3: 
+                 messionSeqID = new int[] { 0, 1, 2,3,4,5 };
                 break;
         }
 

@@ -45,9 +45,9 @@ public class 任務顯示And按鈕 : NetworkBehaviour {
     }
     [ClientRpc(channel = 0)]
     void Rpc閃控Appear任務列() {
-        // Only toggles when the panel is in its starting state, so repeated calls leave it open
+        // Only toggles when the panel has been moved off-screen, so repeated calls leave it open
         // instead of flipping it back.
-        if (nav == -1) {
+        if (nav != -1) {
             ClickBtnCK();
         }
     }
@@ -63,9 +63,9 @@ public class 任務顯示And按鈕 : NetworkBehaviour {
     }
     [ClientRpc(channel = 0)]
     void Rpc閃控Appear任務列False() {
-        // Mirror of the show guard: acts only once the panel has been toggled, so a repeated hide
-        // call cannot reopen it.
-        if (nav != -1) {
+        // Mirror of the show guard: acts only while the panel is in its starting on-screen state,
+        // so a repeated hide call cannot reopen it.
+        if (nav == -1) {
             ClickBtnCK();
         }
     }

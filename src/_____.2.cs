@@ -255,22 +255,24 @@ public class 字幕打字機 : NetworkBehaviour {
 
 		int nvs=0;
 
-		for(int i=0;i<chs.Length;i++)
+		// A colour tag at the very first character has opening position -1, so the loop then
+		// starts there, types nothing for it and goes straight into the colour span.
+		for(int i=strses[targetScId].colorTag[clipID].Contains(-1)?-1:0;i<chs.Length;i++)
 		{
 			// A "{" is followed by three characters read as seconds, and one more character is
 			// skipped. For example, "{0.5}" waits half a second and prints none of its characters.
-			if(chs[i].ToString()=="{")
+			if(i>=0&&chs[i].ToString()=="{")
 			{
 				string words=chs[i+1].ToString()+chs[i+2].ToString()+chs[i+3].ToString();
 			
-				float latFloat=float.Parse(words);
+				float latFloat=float.Parse(words,System.Globalization.CultureInfo.InvariantCulture);
 
 				yield return new WaitForSeconds(latFloat);
 
 				i+=4;
 			}
 
-			else
+			else if(i>=0)
 			{
 				playSd(Random.Range(0,(clip.Length-1)*100) % clip.Length);
 			
@@ -295,7 +297,7 @@ public class 字幕打字機 : NetworkBehaviour {
 					{
 						string words=chs[i+2].ToString()+chs[i+3].ToString()+chs[i+4].ToString();
 			
-						float latFloat=float.Parse(words);
+						float latFloat=float.Parse(words,System.Globalization.CultureInfo.InvariantCulture);
 
 						yield return new WaitForSeconds(latFloat);
 

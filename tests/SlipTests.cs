@@ -18,6 +18,7 @@ public class SlipTests
 
     const string PlainLine = "風從海上吹來帶著鹹味街上的燈一盞一盞地亮了起來遠處傳來汽笛聲";
     const string ColourPauseLine = "ab<color=red>cd{0.5}ef</color>g";
+    const string ColourFirstLine = "<color=red>ab</color>cd<color=red>e</color>f";
 
     /// <summary>A hosted single-player level (the opening dialogue skipped) whose dialogue scripts hold one
     /// more, with the two lines above; returns the level's typewriter and that script's id.</summary>
@@ -33,7 +34,7 @@ public class SlipTests
             File.Copy(f, to, true);
         }
         string script = Path.Combine(root, "劇情腳本", "9_slips.txt");
-        File.WriteAllText(script, PlainLine + "\n" + ColourPauseLine + "\n");
+        File.WriteAllText(script, PlainLine + "\n" + ColourPauseLine + "\n" + ColourFirstLine + "\n");
         scriptId = Directory.GetFiles(Path.GetDirectoryName(script)).Select(Path.GetFileName)
             .OrderBy(n => n, StringComparer.Ordinal).ToList().IndexOf("9_slips.txt");
 
@@ -66,6 +67,11 @@ public class SlipTests
         typewriter.CallScText(id, 0, 0.01f);
         Assert.True(EngineHost.StepUntil(() => !typewriter.打字ing, 600));
         Assert.Equal(PlainLine, typewriter.GetComponent<Text>().text);
+
+        // A colour tag at the very first character.
+        typewriter.CallScText(id, 2, 0.01f);
+        Assert.True(EngineHost.StepUntil(() => !typewriter.打字ing, 600));
+        Assert.Equal("<color=red>ab</color>cd<color=red>e</color>f", typewriter.GetComponent<Text>().text);
         Assert.Empty(ErrorsOf("字幕打字機"));
     }
 

@@ -284,12 +284,25 @@ public class StoryTests
         Assert.True(notice.color.a < 0.1f);
         EngineHost.Send(trigger, "OnTriggerExit", co);
 
-        // the wave falls; each kill counts on the story mission's first row
+        // the wave falls; each kill counts on the story mission's first row, in story mission 2 too
         Assert.Equal("0 / 10", mission.RectTransformArrays.MessionItemCountText[0].text);
-        foreach (GameObject fish in Monsters(Scenes.翻刃魚, Scenes.Area1)) Kill(fish);
+        GameObject[] wave = Monsters(Scenes.翻刃魚, Scenes.Area1);
+        Kill(wave[0]);
+        劇情Manager.sc.storytargetMessionID = 2;
+        foreach (GameObject fish in wave.Skip(1)) Kill(fish);
         Assert.True(EngineHost.StepUntil(() => GameStartSetting.MonSterCount_1_Count == 0, 300));
         Assert.Equal(3, mission.nowMissionCt[0]);
         Assert.Equal("3 / 10", mission.RectTransformArrays.MessionItemCountText[0].text);
+
+        // the mission list's show keeps it on screen; hide moves it off, show brings it back
+        Transform listBase = mission.transform.Find("任務顯示_底");
+        Vector3 shown = listBase.localPosition;
+        mission.閃控Appear任務列();
+        Assert.Equal(shown, listBase.localPosition);
+        mission.閃控Appear任務列False();
+        Assert.NotEqual(shown, listBase.localPosition);
+        mission.閃控Appear任務列();
+        Assert.Equal(shown, listBase.localPosition);
 
         // standing in the trigger now: fade to black, move to the cliffs under the darker sky, fade back
         EngineHost.Send(trigger, "OnTriggerStay", co);
@@ -319,6 +332,14 @@ public class StoryTests
         GameObject trigger = GameObject.Find("MoveTrigger1");
         Transform mover = host.Charmov.transform;
         Assert.True(EngineHost.StepUntil(() => GameStartSetting.MonSterCount_1_Count == 3, 300));
+
+        // the guest waits at a trigger; the host walks through this one before its wave is down
+        guest.PlayMessageEnterCount(1);
+        EngineHost.Send(trigger, "OnTriggerEnter", co);
+        EngineHost.Send(trigger, "OnTriggerExit", co);
+        Assert.Equal(1, 遊戲初始化.enterct);
+        guest.PlayMessageEnterCount(-1);
+
         foreach (GameObject fish in Monsters(Scenes.翻刃魚, Scenes.Area1)) Kill(fish);
         Assert.True(EngineHost.StepUntil(() => GameStartSetting.MonSterCount_1_Count == 0, 300));
 
