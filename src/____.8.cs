@@ -37,6 +37,7 @@ public class 開始解謎 : MonoBehaviour
     bool LockSW,fading;
 
     bool 錯誤;
+    IEnumerator timerTmp;
     Color FadeColor = Color.white;
     Color colorTmp = Color.white;
     public AudioClip 錯誤sd;    
@@ -89,16 +90,15 @@ public class 開始解謎 : MonoBehaviour
     {
         // Requires an 調查君Sc in the parents and its CameraTmp set before enabling.
         User = GetComponentInParent<調查君Sc>().CameraTmp.transform;
-        StartCoroutine(StartTimer());
+        StartCoroutine(timerTmp = StartTimer());
     }
     void OnDisable()
     {
         // Resets the countdown shown next time to 20 seconds; StartTimer reads its start value
         // back from this text.
         Timer.text = "20";
-        // StopCoroutine given a fresh enumerator does not stop the running timer; the timer ends
-        // itself by checking enabled.
-        StopCoroutine(StartTimer());
+        // Stops the running link of the timer chain, so enabling again starts a single new one.
+        StopCoroutine(timerTmp);
         for (int i = 0; i < 2; i++)
         {
             游標[i].color = colorTmp;
@@ -269,7 +269,7 @@ public class 開始解謎 : MonoBehaviour
         yield return new WaitForSeconds(1);
         if (TimeCount > 0 && GetComponent<開始解謎>().enabled)
         {
-            StartCoroutine(StartTimer());
+            StartCoroutine(timerTmp = StartTimer());
         }
         else
         {
@@ -323,7 +323,9 @@ public class 開始解謎 : MonoBehaviour
     {
         if (CKcolor == Color.red)
         {
-            for (int i = 0; i < 2; i++)
+            // A red feedback that starts while another still shakes keeps the position saved
+            // before the shaking.
+            for (int i = 0; i < 2 && !錯誤; i++)
             {
                 SetNowPos[i] = 游標[i].GetComponent<RectTransform>().localPosition;
             }

@@ -65,10 +65,8 @@ public class 調查君運作中 : StateMachineBehaviour {
             // growing.
             if (題目.fillAmount > 0.95f)
             {
-                // Uses fixedDeltaTime inside a per-frame update, so the rate is per frame rather
-                // than per second: at a 0.02 fixed step it gains 0.004 per frame, about 250 frames
-                // to fill.
-                進度條遮罩.fillAmount += Time.fixedDeltaTime * 0.2f;
+                // Gains 0.2 a second whatever the frame rate, about 5 s to fill.
+                進度條遮罩.fillAmount += Time.deltaTime * 0.2f;
                 Fadeimg(animator, 1);
             }
 
