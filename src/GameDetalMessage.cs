@@ -36,13 +36,13 @@ public class GameDetalMessage : MonoBehaviour
             DontDestroyOnLoad(gameObject);
         }
         myTx = GetComponentInChildren<Text>();
-        StartCoroutine(Memoryunload());
+        StartCoroutine(memLoop = Memoryunload());
         if (Application.isEditor)
         {
             // In the editor the overlay starts visible; elsewhere it starts hidden until F12.
             lockedState = !lockedState;
             myTx.text = string.Empty;
-            StartCoroutine(Memoryunload());
+            StartCoroutine(memLoop = Memoryunload());
         }
     }
     bool lockDestroy = false;
@@ -57,7 +57,8 @@ public class GameDetalMessage : MonoBehaviour
         {
             lockedState = !lockedState;
             myTx.text = string.Empty;
-            StartCoroutine(Memoryunload());
+            StopCoroutine(memLoop);
+            StartCoroutine(memLoop = Memoryunload());
         }
         // Memory is read in KB, so the limit is 4608000 KB; clearing guards against stacking
         // cleanup loops.
@@ -84,13 +85,14 @@ public class GameDetalMessage : MonoBehaviour
     }
 
     long nowMemory;
+    IEnumerator memLoop;
     IEnumerator Memoryunload()
     {
         // While paused or moving, it polls again after 1 s and skips the display.
         if (遊戲初始化.Pusing || MoveTrigger.isMoving)
         {
             yield return new WaitForSeconds(1);
-            StartCoroutine(Memoryunload());
+            StartCoroutine(memLoop = Memoryunload());
             yield break;
         }
 
@@ -103,7 +105,7 @@ public class GameDetalMessage : MonoBehaviour
             + "\nFPS ：" + fps + "   " + "Memory Using ：" + nowMemory + " KBytes.";
         fps = 0;
         yield return new WaitForSeconds(1);
-        StartCoroutine(Memoryunload());
+        StartCoroutine(memLoop = Memoryunload());
     }
     string getTrisInfo()
     {
@@ -121,7 +123,7 @@ public class GameDetalMessage : MonoBehaviour
             OriginalVertex += item.GetOriginalVertexCount(true);
         }
         // Rate is current over original, e.g. 5000 / 10000 shows 50%.
-        result = CurrentVertex + " / " + OriginalVertex + "　　LOD-Rate： " + Mathf.RoundToInt(100 * ((float)CurrentVertex / (float)OriginalVertex)) + "%";
+        result = CurrentVertex + " / " + OriginalVertex + "　　LOD-Rate： " + (OriginalVertex == 0 ? 100 : Mathf.RoundToInt(100 * ((float)CurrentVertex / (float)OriginalVertex))) + "%";
         return result;
     }
     void GetMemory()
@@ -155,6 +157,7 @@ public class GameDetalMessage : MonoBehaviour
         {
             print("找不到此註冊路徑");
         }
+        subKey.Close();
         return tmp;
     }
 }

@@ -76,8 +76,8 @@ public class PlayImageAnimWithAssets : MonoBehaviour {
            }
        }
 
-       // With loop set, each finished pass starts a new coroutine.
-       if (loop)
+       // With loop set and frames loaded, each finished pass starts a new coroutine.
+       if (loop && sp.Length > 0)
            StartCoroutine(Start());
        else StopCoroutine(Start());
 

@@ -37,7 +37,7 @@ public class PlayMaterialAnimWithAssets : MonoBehaviour {
             yield return new WaitForSeconds(1/fps);
         }
 
-        if (loop)
+        if (loop && sp.Length > 0)
             StartCoroutine(Start());
         else StopCoroutine(Start());
     }

@@ -11,6 +11,7 @@ public class Tool_小路燈LightAndFlareLOD : MonoBehaviour {
 	Transform playerCamera;
 	public  AnimationCurve FadeCurve;
 	float lockCKfloat;
+	IEnumerator fade;
 	float fadeDistance=100;
 	MeshRenderer 發亮;
 	Light spolilight;
@@ -71,13 +72,15 @@ public class Tool_小路燈LightAndFlareLOD : MonoBehaviour {
 				 發亮.enabled=true;
 				 spolilight.enabled=true;
 				 	shafts.enabled=true;
-				 StartCoroutine(SetLightsFade());
+				 fade=SetLightsFade();
+				 StartCoroutine(fade);
 					
 			}else if(fadeDistance>LODdistance[1]&&lockCKfloat!=LODdistance[1]){
 			    lockCKfloat=LODdistance[1];
                  發亮.enabled=false;		
 				 spolilight.enabled=false;
 				 	shafts.enabled=false;
+				 if (fade!=null) StopCoroutine(fade);
 				 StartCoroutine(Reset());
 			}
 			
@@ -93,14 +96,14 @@ yield return new WaitForSeconds(0f);
 			float 基底=LODdistance[0]-fadeDistance>=20? 20:(LODdistance[0]-fadeDistance);
 			float rate=FadeCurve.Evaluate(基底/20);
 				if (發亮.material.HasProperty("_EmissionColor")) {
-				  發亮.material.SetFloat("_EmissionColor",2*rate);
+				  發亮.material.SetColor("_EmissionColor",new Color(2*rate,2*rate,2*rate));
 				}
 				 // Lerping by smoothDeltaTime each frame eases the intensity toward its target
 				 // instead of jumping.
 				 spolilight.intensity=Mathf.LerpUnclamped(spolilight.intensity,3.44f*rate,Time.smoothDeltaTime);
 				shafts.GetComponent<Light>().intensity=Mathf.LerpUnclamped(shafts.GetComponent<Light>().intensity,0.15f*rate,Time.smoothDeltaTime);
 				if (基底>=20) {
-				          發亮.material.SetFloat("_EmissionColor",2);
+				          發亮.material.SetColor("_EmissionColor",new Color(2,2,2));
 				         spolilight.intensity=3.44f;
 				 shafts.GetComponent<Light>().intensity=0.15f;
 						break;	
@@ -119,7 +122,7 @@ yield return new WaitForSeconds(0f);
 	IEnumerator Reset () {
 		yield return new WaitForSeconds(0f);
 		if (發亮.material.HasProperty("_EmissionColor")) {
-				  發亮.material.SetFloat("_EmissionColor",0);
+				  發亮.material.SetColor("_EmissionColor",new Color(0,0,0));
 				}
 				   spolilight.intensity=0;
 				shafts.GetComponent<Light>().intensity=0;

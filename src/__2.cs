@@ -60,7 +60,7 @@ public class 震動2 : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         晃動開關_static = false;
         呼叫一次 = false;
-        // Only the short preset snaps back to the position saved in Awake.
+        // Snaps back to the position saved in Awake.
         transform.localPosition = orgOldValue;
     }
     IEnumerator 晃long()
@@ -69,5 +69,6 @@ public class 震動2 : MonoBehaviour
         yield return new WaitForSeconds(1.8f);
         晃動開關_staticlong = false;
         呼叫一次 = false;
+        transform.localPosition = orgOldValue;
     }
 }

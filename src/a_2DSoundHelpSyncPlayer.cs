@@ -30,7 +30,7 @@ public class a_2DSoundHelpSyncPlayer : NetworkBehaviour
     {
         if (isServer)
         {
-            CmdPlaySd(id);
+            RpcPlaySd(id);
         }
     }
     [Command]

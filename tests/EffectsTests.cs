@@ -211,6 +211,12 @@ public class EffectsTests
         for (int i = 0; i < 12; i++) { EngineHost.Step(); frames.Add(hitMark.sprite.name); textures.Add(water.material.mainTexture.name); }
         Assert.Equal(new[] { "1", "2", "3", "4" }, frames.OrderBy(f => f));
         Assert.Equal(4, textures.Count);
+        EngineHost.Build(() =>                                // flipbooks whose path holds no frames
+        {
+            Scenes.UI(GameObject.Find("GameUI"), "空圖", typeof(Image)).AddComponent<PlayImageAnimWithAssets>().ResourcesPath = "無圖";
+            Scenes.Obj(null, "空水面", typeof(MeshRenderer)).AddComponent<PlayMaterialAnimWithAssets>().ResourcesPath = "無圖";
+        });
+        EngineHost.Step(2);
         Assert.All(GameObject.Find("冰封區").GetComponentsInChildren<MeshRenderer>(), r => Assert.Equal("冰", r.sharedMaterials[1].name));
         float rot = RenderSettings.skybox.GetFloat("_Rotation");
         EngineHost.StepSeconds(1f);

@@ -99,9 +99,10 @@ public class SlipTests
         EngineHost.StepSeconds(1f);
 
         Light spot = null, shaftLight = null;
+        GameObject lamp = null;
         EngineHost.Build(() =>
         {
-            GameObject lamp = Scenes.Obj(null, "小路燈");
+            lamp = Scenes.Obj(null, "小路燈");
             lamp.transform.position = cam.position + new Vector3(5f, 0f, 0f);
             GameObject glow = Scenes.Obj(lamp, "發亮", typeof(MeshRenderer));
             glow.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
@@ -118,6 +119,19 @@ public class SlipTests
         Assert.InRange(rate, 0.45f, 0.55f);
         Assert.InRange(spot.intensity, 3.44f * rate - 0.05f, 3.44f * rate + 0.05f);
         Assert.InRange(shaftLight.intensity, 0.15f * rate - 0.005f, 0.15f * rate + 0.005f);
+
+        // Walking away and back twice: each approach eases in the same way, from zero.
+        float[] eased = new float[2];
+        for (int i = 0; i < 2; i++)
+        {
+            lamp.transform.position = cam.position + new Vector3(40f, 0f, 0f);
+            EngineHost.StepSeconds(1f);
+            Assert.Equal(0f, spot.intensity);
+            lamp.transform.position = cam.position + new Vector3(5f, 0f, 0f);
+            EngineHost.StepSeconds(0.3f);
+            eased[i] = spot.intensity;
+        }
+        Assert.Equal(eased[0], eased[1], 4);
         Assert.Empty(ErrorsOf("Tool_小路燈"));
     }
 
