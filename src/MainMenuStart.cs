@@ -98,10 +98,11 @@ public class MainMenuStart : MonoBehaviour
          	       StartCoroutine(EnterGameAnim());
          	   }
 
-         	   // Checks joystick 1 buttons 0 to 19 as well, so a pad can also pass the title.
+         	   // Checks joystick 1 buttons 0 to 19 as well, so a pad can also pass the title; a press
+         	   // already taken this frame (EnterGameAnim sets isPostBack) starts nothing more.
          	   for (int i = 0; i < 20; i++)
          	   {
-         	       if (Input.GetKeyDown("joystick 1 button " + i.ToString()) && Time.time > 2)
+         	       if (Input.GetKeyDown("joystick 1 button " + i.ToString()) && Time.time > 2 && isPostBack == false)
          	       {
          	           StartCoroutine(EnterGameAnim());
          	       }

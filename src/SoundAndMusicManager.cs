@@ -27,12 +27,12 @@ public class SoundAndMusicManager : MonoBehaviour {
         {
             MySource = GetComponent<AudioSource>();
 
-            // A missing key reads as 0, so on a first run the sounds are silent until a slider
-            // sets a value.
-            背景音Volume = PlayerPrefs.GetFloat("背景音量");
-            效果音Volume = PlayerPrefs.GetFloat("效果音量");
-            靈敏度_Mouse = PlayerPrefs.GetFloat("滑鼠靈敏度");
-            靈敏度_JoyStick = PlayerPrefs.GetFloat("搖桿靈敏度");
+            // A missing key (a first run, before NetWorkManager_Custom writes the defaults) reads
+            // as the same default 1.
+            背景音Volume = PlayerPrefs.GetFloat("背景音量", 1f);
+            效果音Volume = PlayerPrefs.GetFloat("效果音量", 1f);
+            靈敏度_Mouse = PlayerPrefs.GetFloat("滑鼠靈敏度", 1f);
+            靈敏度_JoyStick = PlayerPrefs.GetFloat("搖桿靈敏度", 1f);
         }
         else if(配音種類F == 配音種類.管理者)
         {

@@ -60,7 +60,8 @@ public class UI_SyncMessage : NetworkBehaviour
         }
         else
         {
-            Start();
+            // Not in the scene yet: looks again a little later.
+            Invoke("Start", 0.1f);
         }
     }
     

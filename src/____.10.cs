@@ -40,9 +40,9 @@ public class 選擇角色 : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits 0.1 s so networked player objects can spawn first. When a player's animator is not
-    /// tagged "PlayerAnimator" it is treated as not ready and the whole scan restarts in a new
-    /// coroutine, so one frame can start several overlapping retries.
+    /// Waits 0.1 s so networked player objects can spawn first. Only the local player's animator is
+    /// tagged "PlayerAnimator"; until one is found the whole scan restarts in one new coroutine, and
+    /// the demo start waits for it.
     /// </summary>
     IEnumerator Start()
     {
@@ -58,11 +58,12 @@ public class 選擇角色 : MonoBehaviour
                 // giving each client a distinct object name.
                 UISent.gameObject.name = UISent.GetComponent<NetworkIdentity>().netId.ToString() + "♥" + Network.player.ipAddress;
             }
-            else
-            {
-                StartCoroutine(Start());
-            }
 
+        }
+        if (UISent == null)
+        {
+            StartCoroutine(Start());
+            yield break;
         }
 
         if (NetWorkManager_Custom.DemoVer)

@@ -17,8 +17,8 @@ public class 設定選單 : MonoBehaviour
 
 	void OnEnable ()
     {
-        // Latches the button for the saved mode; windowed needs a child named like "Btn_1366x768"
-        // that matches the saved size.
+        // Latches the button for the saved mode; windowed latches the child named like "Btn_1366x768"
+        // that matches the saved size, and none when no button has that size.
         if (PlayerPrefs.GetInt("全螢幕") == 1)
         {
             Label_視窗大小.FindChild("Btn_全螢幕").GetComponent<MainMenuEventTriggerCtrl>().lach = true;
@@ -26,7 +26,9 @@ public class 設定選單 : MonoBehaviour
         else
         {
             print("Btn_" + PlayerPrefs.GetInt("X解析").ToString() + "x" + PlayerPrefs.GetInt("Y解析").ToString());
-            Label_視窗大小.FindChild("Btn_" + PlayerPrefs.GetInt("X解析").ToString() + "x" + PlayerPrefs.GetInt("Y解析").ToString()).GetComponent<MainMenuEventTriggerCtrl>().lach = true;           
+            Transform 視窗Btn = Label_視窗大小.FindChild("Btn_" + PlayerPrefs.GetInt("X解析").ToString() + "x" + PlayerPrefs.GetInt("Y解析").ToString());
+            if (視窗Btn != null)
+                視窗Btn.GetComponent<MainMenuEventTriggerCtrl>().lach = true;
         }
     }
 

@@ -116,6 +116,7 @@ public class MenuTests
         Assert.Equal(768, Screen.height);
         Assert.True(Screen.fullScreen);
         foreach (string k in new[] { "背景音量", "效果音量", "滑鼠靈敏度", "搖桿靈敏度" }) Assert.Equal(1f, PlayerPrefs.GetFloat(k));
+        Assert.Equal(1f, Scenes.Get<AudioSource>("MenuBGM").volume);  // the music plays from the first frame
         PassTitle();
 
         Scenes.Click(GameObject.Find(Menu + "遊戲設定"));
@@ -159,6 +160,14 @@ public class MenuTests
         Scenes.Click(GameObject.Find(Menu + "遊戲設定"));
         EngineHost.Step();
         Assert.Equal(new[] { 0.3f, 0.7f }, new[] { "滑鼠", "搖桿" }.Select(n => Scenes.Get<Scrollbar>(panel + "Label_鏡頭靈敏度/" + n + "/Scrollbar").value));
+
+        // A saved windowed size that no button has: the panel opens with no size latched.
+        PlayerPrefs.SetInt("X解析", 1024);
+        Scenes.Click(GameObject.Find(panel + "返回"));
+        EngineHost.Step();
+        Scenes.Click(GameObject.Find(Menu + "遊戲設定"));
+        EngineHost.Step();
+        Assert.False(Trigger(panel + "Label_視窗大小/Btn_1280x720").lach);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -280,6 +289,34 @@ public class MenuTests
         Assert.False(lobby.GetComponent<選擇角色>().enabled);
         Assert.False(lobby.GetComponent<CursorCtrl>().enabled);
         Assert.False(Scenes.Get<Image>("GameUI/黑頻UI").enabled);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void AnotherPlayersCopyInTheLobbyDoesNotKeepItScanning()
+    {
+        遊戲初始化 player = Scenes.StartSinglePlayer();
+        Object.Instantiate(Scenes.PlayerPrefab);                      // not local: its animator stays untagged
+        EngineHost.StepSeconds(0.5f);
+        Assert.EndsWith("♥127.0.0.1", player.name);
+        player.name = "P1";
+        EngineHost.StepSeconds(0.5f);
+        Assert.Equal("P1", player.name);                               // the scan ended once the local player was found
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void APlayerSpawnedBeforeTheLobbyIsShownFindsItLater()
+    {
+        Scenes.StartSinglePlayer();
+        EngineHost.StepSeconds(0.5f);
+        GameObject lobby = GameObject.FindGameObjectWithTag("選角介面");
+        lobby.SetActive(false);
+        UI_SyncMessage copy = Object.Instantiate(Scenes.PlayerPrefab).GetComponent<UI_SyncMessage>();
+        EngineHost.Step();
+        lobby.SetActive(true);
+        EngineHost.StepSeconds(0.2f);
+        Assert.Same(lobby, copy.選角介面);
         Assert.Empty(EngineHost.Errors);
     }
 
