@@ -28,8 +28,7 @@ public class BOSS登場 : NetworkBehaviour
     /// </summary>
     public void Go()
     {
-        // Only the server runs the cutscene; clients get the animation through the command and
-        // RPC.
+        // Only the server runs the cutscene; clients get the animation through the RPC.
         if (isServer)
         {
             StartCoroutine(StartBOSS劇情());
@@ -42,9 +41,8 @@ public class BOSS登場 : NetworkBehaviour
         yield return new WaitForSeconds(0.5f);
         yield return new WaitForSeconds(3);
         劇情Manager.sc.Set運鏡點InfoAnim(3, 0);
-        // Sends the command from the server, which then tells every client to play the entrance
-        // animation.
-        Cmddosome();
+        // The server tells every client to play the entrance animation.
+        Rpcdosome();
     }
 
     [Command]

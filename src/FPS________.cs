@@ -56,7 +56,7 @@ public class FPS優化_啟動區域化 : MonoBehaviour {
             if (gameObject.HasComponent<MonSter_Sync_Position>()) GetComponent<MonSter_Sync_Position>().enabled = isAnimatorSync;
             if (gameObject.HasComponent<MonSter_Sync_Roation>()) GetComponent<MonSter_Sync_Roation>().enabled = isAnimatorSync;
             foreach (var ren in GetComponentsInChildren<Renderer>()) ren.enabled = isAnimatorSync;
-            for (int c = 0; c < childs.Length - 1; c++)
+            for (int c = 0; c < childs.Length; c++)
             {
                 foreach (var mo in childs[c].GetComponentsInChildren<MonoBehaviour>())
                     mo.enabled = isAnimatorSync;

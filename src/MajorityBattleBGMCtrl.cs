@@ -36,8 +36,8 @@ public class MajorityBattleBGMCtrl : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Retries every 0.4 s until the player animator exists. Update reads anim once a hit is
-    /// counted, so it has to be found first.
+    /// Retries every 0.4 s until the player animator exists. Update picks no battle track until it
+    /// is found.
     /// </summary>
     IEnumerator Start() 
     {
@@ -59,7 +59,7 @@ public class MajorityBattleBGMCtrl : MonoBehaviour {
         { 
             // Only the server picks a track. Random.Range(0,11)%3 gives 0 to 2, so the selection
             // needs at least three battle sources.
-            if(anim.GetComponentInParent<遊戲初始化>().isServer)
+            if(anim && anim.GetComponentInParent<遊戲初始化>().isServer)
             BattkeBGMType = Random.Range(0, 11) % 3;
         }
         else if(BattkeBGMType != -1 && counterBeHitMonSterCount ==0)

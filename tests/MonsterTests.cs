@@ -423,11 +423,15 @@ public class MonsterTests
         Assert.All(area2, m => Assert.False(m.GetComponent<傷害顯示And怪物AI>().enabled || m.GetComponent<怪物HP>().enabled
             || m.GetComponentInChildren<Renderer>().enabled || m.GetComponentInChildren<UI_ImageChangeLerp>().enabled));
         Assert.True(Monsters(Scenes.翻刃魚, Scenes.Area1)[0].GetComponent<怪物HP>().enabled);
+        var part = new GameObject("部位").AddComponent<UseTimeCounter>();   // a part's script, off while asleep
+        part.enabled = false;
+        area2[0].GetComponent<FPS優化_啟動區域化>().childs = new[] { part.gameObject };
         foreach (GameObject m in Monsters(Scenes.翻刃魚, Scenes.Area1)) Object.Destroy(m);
         EngineHost.StepSeconds(1.3f);
         Assert.Equal(0, GameStartSetting.MonSterCount_1_Count);
         Assert.All(area2, m => Assert.True(m.GetComponent<傷害顯示And怪物AI>().enabled && m.GetComponent<攻擊判定Ver2>().enabled
             && m.GetComponentInChildren<Renderer>().enabled && m.GetComponentInChildren<UI_ImageChangeLerp>().enabled));
+        Assert.True(part.enabled);
         // area 3 still waits for area 2
         Assert.False(Monsters(Scenes.翻刃魚, Scenes.Area3)[0].GetComponent<怪物HP>().enabled);
         Assert.Empty(EngineHost.Errors);
