@@ -17,6 +17,8 @@ public class BossWaterEffInAnim : StateMachineBehaviour
     /// one state.
     /// </summary>
     private bool playing;
+    // The running splash loop, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     // OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
     override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
@@ -28,7 +30,8 @@ public class BossWaterEffInAnim : StateMachineBehaviour
         if(BOSS水濺起)
         {
             // The coroutine runs on UseTimeCounter, so the animator must have that component.
-            animator.GetComponent<UseTimeCounter>().StartCoroutine(playWater());
+            if (running != null) animator.GetComponent<UseTimeCounter>().StopCoroutine(running);
+            animator.GetComponent<UseTimeCounter>().StartCoroutine(running = playWater());
         }
     }
 
@@ -42,8 +45,8 @@ public class BossWaterEffInAnim : StateMachineBehaviour
             // Waits repeat in a cycle: with {0.5, 1}, spawns come at 0.5, 1.5, 2 and 3 s. An empty
             // array throws on modulo by zero.
             yield return new WaitForSeconds(spawntimeArray[nowspawntimeArraycount % spawntimeArray.Length]);
-            // Checked after the wait, so a state exit ends the loop on its next step without
-            // spawning again.
+            // The exit stops the loop; checked after the wait as well, so a loop still waiting
+            // when the state ends spawns nothing more.
             if (!playing)
             {
                 break;
@@ -63,6 +66,7 @@ public class BossWaterEffInAnim : StateMachineBehaviour
     override public void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         playing = false;
+        if (running != null) animator.GetComponent<UseTimeCounter>().StopCoroutine(running);
     }
 
 }

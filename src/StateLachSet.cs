@@ -14,6 +14,8 @@ public class StateLachSet : StateMachineBehaviour
     public bool isLate;
     public float lateTime;
     float timeTmp;
+    // The timer chain's running step, kept so a re-enter stops it.
+    IEnumerator running;
 	// OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
 	override public void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
@@ -21,7 +23,8 @@ public class StateLachSet : StateMachineBehaviour
         timeTmp = 0;
         if (isLate)
         {
-            animator.GetComponent<UseTimeCounter>().StartCoroutine(Timer(animator));
+            if (running != null) animator.GetComponent<UseTimeCounter>().StopCoroutine(running);
+            animator.GetComponent<UseTimeCounter>().StartCoroutine(running = Timer(animator));
         }
 	}
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -55,7 +58,7 @@ public class StateLachSet : StateMachineBehaviour
         timeTmp += 0.05f;
         if (timeTmp < lateTime)
         {
-            animator.GetComponent<UseTimeCounter>().StartCoroutine(Timer(animator));
+            animator.GetComponent<UseTimeCounter>().StartCoroutine(running = Timer(animator));
         }
         else
         {

@@ -13,6 +13,8 @@ public class 吼叫音波 : StateMachineBehaviour {
     public float setcam動態模糊time = 1;
     產生音波 par;
     UseTimeCounter us;
+    // The chain's running step, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     public float[] startdelay = new float[1];
     public int 移動次數 = 1;
     int nowCounter;
@@ -27,12 +29,13 @@ public class 吼叫音波 : StateMachineBehaviour {
             us = animator.GetComponent<UseTimeCounter>();
         }
 
+        if (running != null) us.StopCoroutine(running);
         if (產生類型 == 嘴產生類型.吼)
         {
-            us.StartCoroutine(fwd());
+            us.StartCoroutine(running = fwd());
         }else if (產生類型 == 嘴產生類型.咬)
         {
-            us.StartCoroutine(fwd2());
+            us.StartCoroutine(running = fwd2());
         }
     }
 
@@ -42,7 +45,7 @@ public class 吼叫音波 : StateMachineBehaviour {
         us.StartCoroutine(setcam動態模糊());
         nowCounter++;
         if (nowCounter < 移動次數) {
-            us.StartCoroutine(fwd());
+            us.StartCoroutine(running = fwd());
         }
     }
 
@@ -52,11 +55,12 @@ public class 吼叫音波 : StateMachineBehaviour {
         nowCounter++;
         if (nowCounter < 移動次數)
         {
-            us.StartCoroutine(fwd2());
+            us.StartCoroutine(running = fwd2());
         }
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        if (running != null) us.StopCoroutine(running);
         nowCounter = 0;
     }
 

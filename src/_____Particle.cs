@@ -6,6 +6,8 @@ public class 惡鯊_爪擊Particle : StateMachineBehaviour {
     public UnityEngine.AudioClip[] aud = new UnityEngine.AudioClip[3];
     //startdelay.Length = 移動次數 速度固定
     UseTimeCounter us;
+    // The chain's running step, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     /// <summary>
     /// 爪擊 must hold at least 移動次數 particle systems, since nowCounter indexes it directly.
     /// </summary>
@@ -29,7 +31,8 @@ public class 惡鯊_爪擊Particle : StateMachineBehaviour {
             mysource = animator.GetComponent<UnityEngine.AudioSource>();
         }
 
-        us.StartCoroutine(fwd(animator));
+        if (running != null) us.StopCoroutine(running);
+        us.StartCoroutine(running = fwd(animator));
     }
 
     IEnumerator fwd(Animator animator) {
@@ -48,11 +51,12 @@ public class 惡鯊_爪擊Particle : StateMachineBehaviour {
         nowCounter++;
         nowaudID++;
         if (nowCounter < 移動次數) {
-            us.StartCoroutine(fwd(animator));
+            us.StartCoroutine(running = fwd(animator));
         }
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        if (running != null) us.StopCoroutine(running);
         nowCounter = 0;
     }
 }

@@ -10,6 +10,8 @@ public class 陣列特效撥放 : StateMachineBehaviour {
     public int 撥放次數 = 1;
     public float[] startdelay = new float[1];
     UseTimeCounter us;
+    // The chain's running step, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     public GameObject[] par = new GameObject[1];
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
@@ -20,7 +22,8 @@ public class 陣列特效撥放 : StateMachineBehaviour {
 
         // Coroutines run on the UseTimeCounter component because a StateMachineBehaviour cannot
         // start them itself.
-        us.StartCoroutine( fwd(animator) );
+        if (running != null) us.StopCoroutine(running);
+        us.StartCoroutine( running = fwd(animator) );
     }
 
     IEnumerator fwd( Animator animator )
@@ -33,12 +36,13 @@ public class 陣列特效撥放 : StateMachineBehaviour {
         nowCounter++;
         if (nowCounter < 撥放次數)
         {
-            us.StartCoroutine( fwd( animator ) );
+            us.StartCoroutine( running = fwd( animator ) );
         }
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        if (running != null) us.StopCoroutine(running);
         nowCounter = 0;
     }
 }

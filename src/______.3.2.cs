@@ -10,6 +10,8 @@ public class 陣列音效撥放 : StateMachineBehaviour {
     public int 撥放次數 = 1;
     public float[] startdelay = new float[1];
     UseTimeCounter us;
+    // The chain's running step, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     AudioSource mysource;
     public AudioClip[] aud = new AudioClip[3];
     public float 震動time = 0.3f;
@@ -25,7 +27,8 @@ public class 陣列音效撥放 : StateMachineBehaviour {
         if (mysource == null)
             mysource = animator.GetComponent<AudioSource>();
         
-        us.StartCoroutine(fwd());
+        if (running != null) us.StopCoroutine(running);
+        us.StartCoroutine(running = fwd());
     }
 
     IEnumerator fwd()
@@ -46,12 +49,13 @@ public class 陣列音效撥放 : StateMachineBehaviour {
         nowCounter++;
         if (nowCounter < 撥放次數)
         {
-            us.StartCoroutine(fwd());
+            us.StartCoroutine(running = fwd());
         }
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        if (running != null) us.StopCoroutine(running);
         nowCounter = 0;
     }
 }

@@ -7,6 +7,8 @@ using System.Collections;
 public class us惡鯊攻擊判定時機 : StateMachineBehaviour {
     //apply startdelay.Length = 移動次數
     UseTimeCounter us;
+    // The chain's running step, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     惡鯊攻擊判定[] 惡攻;
     public float[] mvTime = new float[1];
     public float[] startdelay = new float[1];
@@ -23,7 +25,8 @@ public class us惡鯊攻擊判定時機 : StateMachineBehaviour {
             us = animator.GetComponent<UseTimeCounter>();
         }
 
-        us.StartCoroutine(fwd());
+        if (running != null) us.StopCoroutine(running);
+        us.StartCoroutine(running = fwd());
     }
 
     IEnumerator fwd() {
@@ -43,11 +46,12 @@ public class us惡鯊攻擊判定時機 : StateMachineBehaviour {
 
         nowCounter++;
         if (nowCounter < 移動次數) {
-            us.StartCoroutine(fwd());
+            us.StartCoroutine(running = fwd());
         }
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
+        if (running != null) us.StopCoroutine(running);
         nowCounter = 0;
     }
 }

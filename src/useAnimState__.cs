@@ -7,6 +7,8 @@ using System.Collections;
 public class useAnimState前進 : StateMachineBehaviour {
     //進場 startdelay.Length = 移動次數 速度固定
     UseTimeCounter us;
+    // The chain's running step, kept so a re-enter or an exit stops it.
+    IEnumerator running;
     public bool dontRandomFwd;
     public 移動型別 移動模組;
     public enum 移動型別 { 前方衝鋒, 主角方向 }
@@ -22,7 +24,8 @@ public class useAnimState前進 : StateMachineBehaviour {
             us = animator.GetComponent<UseTimeCounter>();
         }
 
-        us.StartCoroutine(fwd());
+        if (running != null) us.StopCoroutine(running);
+        us.StartCoroutine(running = fwd());
     }
 
     /// <summary>
@@ -40,13 +43,13 @@ public class useAnimState前進 : StateMachineBehaviour {
         yield return new WaitForSeconds(mvTime[nowCounter]);
         nowCounter++;
         if (nowCounter < 移動次數) {
-            us.StartCoroutine(fwd());
+            us.StartCoroutine(running = fwd());
         }
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-        // Resetting here does not stop a running chain; coroutines keep going after the state
-        // exits.
+        // Stops the running chain; a move already started runs out its own mvTime.
+        if (running != null) us.StopCoroutine(running);
         nowCounter = 0;
     }
 }

@@ -100,6 +100,11 @@ public class EffectsTests
         Assert.Equal(new[] { 1, 0 }, new[] { Played("吼1"), Played("吼2") });
         EngineHost.StepSeconds(0.2f);
         Assert.Equal(1, Played("吼2"));
+        var sounds = EngineHost.EnterState<陣列音效撥放>(anim, s => { s.撥放次數 = 2; s.startdelay = new[] { 0.1f, 0.2f }; s.aud = new[] { NewClip("吼1"), NewClip("吼2") }; s.震動輔助 = new bool[2]; });
+        EngineHost.StepSeconds(0.15f);
+        EngineHost.ExitState(anim, sounds);                 // left before the second: nothing more plays
+        EngineHost.StepSeconds(0.5f);
+        Assert.Equal(new[] { 2, 1 }, new[] { Played("吼1"), Played("吼2") });
         UnityEngine.Object.Instantiate(Scenes.HitEffectPrefab);   // a spawned effect plays its own clip at Start
         EngineHost.Step();
         Assert.Equal(1, Played("擊中音"));
@@ -202,6 +207,11 @@ public class EffectsTests
         Assert.Equal(before + 3, sparks.Length);
         Assert.All(sparks, p => Assert.Null(p.transform.parent));
         Assert.Contains(sparks, p => p.transform.position == anim.transform.FindChild("Dower").position);
+        var array = EngineHost.EnterState<陣列特效撥放>(anim, s => { s.撥放次數 = 2; s.startdelay = new[] { 0f, 0.2f }; s.par = new[] { Scenes.HitEffectPrefab, Scenes.HitEffectPrefab }; });
+        EngineHost.StepSeconds(0.1f);
+        EngineHost.ExitState(anim, array);                  // left before the second: nothing more spawns
+        EngineHost.StepSeconds(0.5f);
+        Assert.Equal(before + 4, UnityEngine.Object.FindObjectsOfType<PlaySourceAudioClip>().Length);
 
         // flipbooks, the ice layer, the sky
         Image hitMark = GameObject.Find("GameUI/on人物上_HitSystem/圖").GetComponent<Image>();

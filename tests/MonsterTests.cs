@@ -148,6 +148,12 @@ public class MonsterTests
         Vector3 end = fish.transform.position;
         EngineHost.StepSeconds(0.5f);
         Assert.Equal(end, fish.transform.position);
+        // a charge left before its delay moves nothing
+        var charge = State<useAnimState前進>(s => { s.speed = new[] { 4f }; s.mvTime = new[] { 0.5f }; s.startdelay = new[] { 0.2f }; });
+        EngineHost.EnterState(fai, charge);
+        EngineHost.ExitState(fai, charge);
+        EngineHost.StepSeconds(0.8f);
+        Assert.Equal(end, fish.transform.position);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -187,6 +193,12 @@ public class MonsterTests
         Assert.True(at.z - player.Charmov.transform.position.z > 0.3f);
         EngineHost.StepSeconds(0.3f);
         Assert.All(boxes, b => Assert.False(b.GetComponent<Collider>().enabled || b.GetComponent<惡鯊攻擊判定>().OneHit));
+        // a swing left before its window opens opens nothing
+        var left = swing();
+        EngineHost.EnterState(ai, left);
+        EngineHost.ExitState(ai, left);
+        EngineHost.StepSeconds(0.3f);
+        Assert.False(Touch(boxes[0], body));
 
         // guarding: a little HP, sparks, and the shark is told it was blocked
         EngineHost.TapMouse(0);
