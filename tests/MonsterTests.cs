@@ -148,6 +148,12 @@ public class MonsterTests
         Vector3 end = fish.transform.position;
         EngineHost.StepSeconds(0.5f);
         Assert.Equal(end, fish.transform.position);
+        // a charge left before its delay moves nothing
+        var charge = State<useAnimState前進>(s => { s.speed = new[] { 4f }; s.mvTime = new[] { 0.5f }; s.startdelay = new[] { 0.2f }; });
+        EngineHost.EnterState(fai, charge);
+        EngineHost.ExitState(fai, charge);
+        EngineHost.StepSeconds(0.8f);
+        Assert.Equal(end, fish.transform.position);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -187,6 +193,12 @@ public class MonsterTests
         Assert.True(at.z - player.Charmov.transform.position.z > 0.3f);
         EngineHost.StepSeconds(0.3f);
         Assert.All(boxes, b => Assert.False(b.GetComponent<Collider>().enabled || b.GetComponent<惡鯊攻擊判定>().OneHit));
+        // a swing left before its window opens opens nothing
+        var left = swing();
+        EngineHost.EnterState(ai, left);
+        EngineHost.ExitState(ai, left);
+        EngineHost.StepSeconds(0.3f);
+        Assert.False(Touch(boxes[0], body));
 
         // guarding: a little HP, sparks, and the shark is told it was blocked
         EngineHost.TapMouse(0);
@@ -423,11 +435,15 @@ public class MonsterTests
         Assert.All(area2, m => Assert.False(m.GetComponent<傷害顯示And怪物AI>().enabled || m.GetComponent<怪物HP>().enabled
             || m.GetComponentInChildren<Renderer>().enabled || m.GetComponentInChildren<UI_ImageChangeLerp>().enabled));
         Assert.True(Monsters(Scenes.翻刃魚, Scenes.Area1)[0].GetComponent<怪物HP>().enabled);
+        var part = new GameObject("部位").AddComponent<UseTimeCounter>();   // a part's script, off while asleep
+        part.enabled = false;
+        area2[0].GetComponent<FPS優化_啟動區域化>().childs = new[] { part.gameObject };
         foreach (GameObject m in Monsters(Scenes.翻刃魚, Scenes.Area1)) Object.Destroy(m);
         EngineHost.StepSeconds(1.3f);
         Assert.Equal(0, GameStartSetting.MonSterCount_1_Count);
         Assert.All(area2, m => Assert.True(m.GetComponent<傷害顯示And怪物AI>().enabled && m.GetComponent<攻擊判定Ver2>().enabled
             && m.GetComponentInChildren<Renderer>().enabled && m.GetComponentInChildren<UI_ImageChangeLerp>().enabled));
+        Assert.True(part.enabled);
         // area 3 still waits for area 2
         Assert.False(Monsters(Scenes.翻刃魚, Scenes.Area3)[0].GetComponent<怪物HP>().enabled);
         Assert.Empty(EngineHost.Errors);
