@@ -26,13 +26,9 @@ public class UpdateMessionInAnimator : StateMachineBehaviour
         switch (劇情Manager.sc.storytargetMessionID)
         {
             case 1:
-                 messionSeqID = new int[] { 0, 1, 2,3,4,5 };//依照階層順序index
-                break;
             case 2:
-                 messionSeqID = new int[] { 0, 1, 2,3,4,5 };
-                break;
             case 3: 
-                 messionSeqID = new int[] { 0, 1, 2,3,4,5 };
+                 messionSeqID = new int[] { 0, 1, 2,3,4,5 };//依照階層順序index
                 break;
         }
 
