@@ -14,7 +14,7 @@ public class SlipTests
     /// <summary>The engine errors raised in one class (other parts of the level may log their own).</summary>
     static string[] ErrorsOf(string type) { return EngineHost.Errors.Where(e => e.Contains(type)).ToArray(); }
 
-    // ---- subtitle typewriter (字幕打字機, _____.2.cs) ----
+    // ---- subtitle typewriter (字幕打字機) ----
 
     const string PlainLine = "風從海上吹來帶著鹹味街上的燈一盞一盞地亮了起來遠處傳來汽笛聲";
     const string ColourPauseLine = "ab<color=red>cd{0.5}ef</color>g";
@@ -95,7 +95,7 @@ public class SlipTests
             Assert.True(clips.Skip(i).Take(round).Distinct().Count() == round, "a clip repeats in plays " + i + ".." + (i + round - 1) + ": " + string.Join(",", clips));
     }
 
-    // ---- street lamp LOD (Tool_小路燈LightAndFlareLOD, Tool____LightAndFlareLOD.cs) ----
+    // ---- street lamp LOD (Tool_小路燈LightAndFlareLOD) ----
 
     [Fact]
     public void StreetLampFadesInByTheCameraDistance()
@@ -214,7 +214,7 @@ public class SlipTests
         }
     }
 
-    // ---- investigation puzzle (開始解謎, ____.8.cs) ----
+    // ---- investigation puzzle (開始解謎) ----
 
     /// <summary>An investigation point as gaps.md §6 lays it out (barrier group → 調查君 → 開始解謎, FollowTag)
     /// and an investigating player whose Player_Sync_障壁 relays the step.</summary>

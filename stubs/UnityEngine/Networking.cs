@@ -14,7 +14,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    /// <summary>The legacy networking class: only the local player's address is used (UI_IP__, ____.10).</summary>
+    /// <summary>The legacy networking class: only the local player's address is used (UI_IP顯示, 選擇角色).</summary>
     public static class Network
     {
         // This process is the only machine here; its address is the loopback one.
