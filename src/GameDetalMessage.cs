@@ -109,7 +109,6 @@ public class GameDetalMessage : MonoBehaviour
     }
     string getTrisInfo()
     {
-        string result = string.Empty;
         int CurrentVertex = 0;
         int OriginalVertex = 0;
         foreach (AutomaticLOD item in MainSceneLOD)
@@ -123,8 +122,7 @@ public class GameDetalMessage : MonoBehaviour
             OriginalVertex += item.GetOriginalVertexCount(true);
         }
         // Rate is current over original, e.g. 5000 / 10000 shows 50%.
-        result = CurrentVertex + " / " + OriginalVertex + "　　LOD-Rate： " + (OriginalVertex == 0 ? 100 : Mathf.RoundToInt(100 * ((float)CurrentVertex / (float)OriginalVertex))) + "%";
-        return result;
+        return CurrentVertex + " / " + OriginalVertex + "　　LOD-Rate： " + (OriginalVertex == 0 ? 100 : Mathf.RoundToInt(100 * ((float)CurrentVertex / (float)OriginalVertex))) + "%";
     }
     void GetMemory()
     {

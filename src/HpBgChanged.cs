@@ -13,7 +13,7 @@ public class HpBgChanged : MonoBehaviour {
     /// <summary>
     /// Starts at 0, so sprite 0 is never assigned by this script; it must already be on the Image.
     /// </summary>
-    int lockerTmp;
+    int shownSpriteId;
     /// <summary>
     /// Above 0.5 uses sprite 0, above 0.2 up to 0.5 uses sprite 1, and 0.2 or less uses sprite 2.
     /// </summary>
@@ -32,8 +32,8 @@ public class HpBgChanged : MonoBehaviour {
     }
 
     void SetImage(int id) {
-        if (lockerTmp != id) {
-            lockerTmp = id;
+        if (shownSpriteId != id) {
+            shownSpriteId = id;
             GetComponent<Image>().sprite = sprite[id];
         }
     }

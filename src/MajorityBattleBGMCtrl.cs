@@ -12,7 +12,7 @@ public class MajorityBattleBGMCtrl : MonoBehaviour {
     private AudioSource[]BattleSource;
 
     public static int BattkeBGMType = -1;
-    private int Resetint = -1;
+    private int appliedBGMType = -1;
 
 
     public static int counterBeHitMonSterCount;
@@ -70,10 +70,10 @@ public class MajorityBattleBGMCtrl : MonoBehaviour {
 
         // When the type changes, every source is disabled and re-enabled, which restarts its
         // playback.
-        if (Resetint != BattkeBGMType)
+        if (appliedBGMType != BattkeBGMType)
         {
 
-            Resetint = BattkeBGMType;
+            appliedBGMType = BattkeBGMType;
             for (var a = 0; a < BattleSource.Length; a++)
             {
                 BattleSource[a].enabled = false;

@@ -245,7 +245,7 @@ public class MoveTrigger : MonoBehaviour
     /// Fades to black, teleports the player and resets the camera while the screen is dark, then
     /// fades back in: 1 s fade out, 1 s hold, 2/3 s fade in.
     /// </summary>
-    IEnumerator MoveToTargetAndSetAbout(Transform CharActer, Transform Targettag, 遊戲初始化 scc)
+    IEnumerator MoveToTargetAndSetAbout(Transform CharActer, Transform destination, 遊戲初始化 scc)
     {
         string names = string.Empty;
         // Set before the first yield so trigger calls during the fade cannot start a second move.
@@ -273,7 +273,7 @@ public class MoveTrigger : MonoBehaviour
 
         // The target transform must have a parent; its name picks the darker skybox for the
         // MoveTrigger1 destination.
-        if ((Targettag.parent).name == "MoveTrigger1")
+        if ((destination.parent).name == "MoveTrigger1")
         {
 
             Material skybox = RenderSettings.skybox;
@@ -297,8 +297,8 @@ public class MoveTrigger : MonoBehaviour
 
 
 
-        CharActer.position = Targettag.position;
-        CharActer.GetComponent<CharMove>().dirTmpLachFwd = Targettag.forward;
+        CharActer.position = destination.position;
+        CharActer.GetComponent<CharMove>().dirTmpLachFwd = destination.forward;
         CharActer.GetComponent<CharMove>().主角_Anim.transform.parent.transform.forward = CharActer.GetComponent<CharMove>().dirTmpLachFwd;
 
         CharActer.GetComponent<CharMove>().FieloViewTemp = CharActer.GetComponent<CharMove>().OrgCamerafiledofView;

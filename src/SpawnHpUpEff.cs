@@ -55,15 +55,15 @@ public class SpawnHpUpEff : NetworkBehaviour {
         }
     }
 
-    bool onecah;
+    bool targetAcquired;
     void Update() {
         // Update does nothing until Start has chosen a target; after that, losing the target
         // destroys the orb instead of waiting.
-        if (!onecah)
+        if (!targetAcquired)
         {
             if (!target)
                 return;
-            onecah = true;
+            targetAcquired = true;
         }
         if (!!target)
         {
@@ -89,9 +89,7 @@ public class SpawnHpUpEff : NetworkBehaviour {
         if (!isServer)
             return;
 
-        Vector3 postmp = co.transform.position;
-
-        Call_特效池.sc.PlayEff(4, postmp, Quaternion.Euler(new Vector3(-90, 0f, 0f)), 0f, 2f, new Color[0]);
+        Call_特效池.sc.PlayEff(4, co.transform.position, Quaternion.Euler(new Vector3(-90, 0f, 0f)), 0f, 2f, new Color[0]);
         co.GetComponent<惡鯊登場設定>().回復HP();
         DestoryTogether();
     }

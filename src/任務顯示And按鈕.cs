@@ -82,10 +82,10 @@ public class 任務顯示And按鈕 : NetworkBehaviour {
                 }
             }
             if (item.gameObject.name == "任務顯示_底") {
-                RectTransform myLiveValueCounter = item.GetComponent<RectTransform>();
+                RectTransform panelRect = item.GetComponent<RectTransform>();
                 // nav flips between -1 and 1, so each call moves the panel back by the same
                 // (10000, 10000) offset it moved last time; the first call shifts it off-screen.
-                myLiveValueCounter.localPosition = myLiveValueCounter.localPosition + nav * new Vector3(10000,10000);
+                panelRect.localPosition = panelRect.localPosition + nav * new Vector3(10000,10000);
             }
         }
         // nav must flip only after the move, because the Rpc guards compare it to -1 to tell

@@ -85,9 +85,9 @@ public class 字幕打字機 : NetworkBehaviour {
 			scs.colorTagStr=new List<List<string>>();
 
 			int count=0;
-			foreach(var good in scs.strClip)
+			foreach(var line in scs.strClip)
 			{
-				string getstr_2=good;
+				string getstr_2=line;
 
 				List<int> c=new List<int>();
 				List<string> str=new List<string>();
@@ -118,7 +118,7 @@ public class 字幕打字機 : NetworkBehaviour {
 
 	string[] 過濾StringArray(string[] strs)
 	{
-		string[] withayuthings=strs;
+		string[] filtered=strs;
 
 		List<string> org=new List<string>();
 
@@ -131,16 +131,16 @@ public class 字幕打字機 : NetworkBehaviour {
 			}
 		}
 
-		withayuthings=new string[org.Count];
+		filtered=new string[org.Count];
 
 		int count=0;
 		foreach(var str in org)
 		{
-			withayuthings[count]=str;
+			filtered[count]=str;
 			count++;
 		}
 
-		return withayuthings;
+		return filtered;
 	}
 
 	 public void AppearFace(params string[] pathArray)
@@ -253,7 +253,7 @@ public class 字幕打字機 : NetworkBehaviour {
 
 		char[] chs=s.ToCharArray();
 
-		int nvs=0;
+		int colorSpanIndex=0;
 
 		// A colour tag at the very first character has opening position -1, so the loop then
 		// starts there, types nothing for it and goes straight into the colour span.
@@ -284,8 +284,8 @@ public class 字幕打字機 : NetworkBehaviour {
 			// markup stays closed. With [1,3], "c" and "d" follow "b" in colour.
 			if(strses[targetScId].colorTag[clipID].Contains(i))
 			{
-				int nowStartrange=strses[targetScId].colorTag[clipID][2*nvs];
-				int nowEndrange=strses[targetScId].colorTag[clipID][(2*nvs)+1];
+				int nowStartrange=strses[targetScId].colorTag[clipID][2*colorSpanIndex];
+				int nowEndrange=strses[targetScId].colorTag[clipID][(2*colorSpanIndex)+1];
 
 				string nowTx=tx.text;
 
@@ -313,11 +313,11 @@ public class 字幕打字機 : NetworkBehaviour {
 
 						contant+=chs[i];
 
-						tx.text=nowTx+strses[targetScId].colorTagStr[clipID][2*nvs]+contant+"</color>";
+						tx.text=nowTx+strses[targetScId].colorTagStr[clipID][2*colorSpanIndex]+contant+"</color>";
 					}
 				}
 
-				nvs++;
+				colorSpanIndex++;
 			}
 
 			yield return new WaitForSeconds(latetime);

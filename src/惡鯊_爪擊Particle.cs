@@ -45,8 +45,7 @@ public class 惡鯊_爪擊Particle : StateMachineBehaviour {
 
         // nowaudID is never reset, so the three clips rotate across states; aud needs at least 3
         // clips.
-        int audRd = nowaudID % 3;
-        mysource.PlayOneShot(aud[audRd]);
+        mysource.PlayOneShot(aud[nowaudID % 3]);
         爪擊[nowCounter].Play();
         nowCounter++;
         nowaudID++;

@@ -42,16 +42,16 @@ public class 惡鯊攻擊判定 : MonoBehaviour {
             // Dead, waiting to stand up or rolling players take no hit.
             if (!ani.GetBool("死亡ing") && !ani.GetBool("死亡等待起身") && !ani.GetBool("翻滾ing"))
             {
-                foreach (惡鯊攻擊判定 attackMotMotMot in 惡攻)
+                foreach (惡鯊攻擊判定 sibling in 惡攻)
                 {
                     // All sibling colliders are switched off first, then every sibling is flagged
                     // as having hit.
-                    attackMotMotMot.OneHit = false;
-                    attackMotMotMot.GetComponent<Collider>().enabled = false;
+                    sibling.OneHit = false;
+                    sibling.GetComponent<Collider>().enabled = false;
                 }
-                foreach (惡鯊攻擊判定 attackMotMotMot in 惡攻)
+                foreach (惡鯊攻擊判定 sibling in 惡攻)
                 {
-                    attackMotMotMot.OneHit = true;
+                    sibling.OneHit = true;
                 }
 
                 if (!ani.GetBool("防禦"))

@@ -54,8 +54,8 @@ public class 惡鯊登場設定 : NetworkBehaviour {
         MyRootanim = GetComponent<Animator>();
         Settinganim = GetComponent<傷害顯示And怪物AI>();
         StartCoroutine( Check() );
-        XftWeapon.XWeaponTrail[] troat = GetComponentsInChildren<XftWeapon.XWeaponTrail>();
-        foreach (XftWeapon.XWeaponTrail t in troat)
+        XftWeapon.XWeaponTrail[] trails = GetComponentsInChildren<XftWeapon.XWeaponTrail>();
+        foreach (XftWeapon.XWeaponTrail t in trails)
         {
             t.enabled = false;
         }
@@ -88,7 +88,7 @@ public class 惡鯊登場設定 : NetworkBehaviour {
         if (this.gameObject.HasComponent<MonSter_Sync_Roation>( ))
             GetComponent<MonSter_Sync_Roation>().enabled = isAnimatorSync;
 
-        Renderer[] TmpRenderer = GetComponentsInChildren<Renderer>() as Renderer[];
+        Renderer[] TmpRenderer = GetComponentsInChildren<Renderer>();
         foreach (Renderer renderMh in TmpRenderer)
         {
             renderMh.enabled = isAnimatorSync;
@@ -109,14 +109,14 @@ public class 惡鯊登場設定 : NetworkBehaviour {
             已登場 = true;
             登場ing = true;
             ableInfo( true );
-            Renderer[] TmpRenderer = GetComponentsInChildren<Renderer>() as Renderer[];
+            Renderer[] TmpRenderer = GetComponentsInChildren<Renderer>();
             foreach (Renderer renderMh in TmpRenderer)
             {
                 renderMh.enabled = true;
             }
 
-            XftWeapon.XWeaponTrail[] troat = GetComponentsInChildren<XftWeapon.XWeaponTrail>() as XftWeapon.XWeaponTrail[];
-            foreach (XftWeapon.XWeaponTrail t in troat)
+            XftWeapon.XWeaponTrail[] trails = GetComponentsInChildren<XftWeapon.XWeaponTrail>();
+            foreach (XftWeapon.XWeaponTrail t in trails)
             {
                 t.enabled = true;
             }

@@ -80,10 +80,10 @@ public class 攻擊判定Ver2 : NetworkBehaviour
         {
             // A hit needs both range and a facing test: this object must lie within 100 degrees of
             // the player's forward.
-            float mytmep = Vector3.Distance(transform.position, 攻擊判定點_Target.position);
+            float distance = Vector3.Distance(transform.position, 攻擊判定點_Target.position);
             Vector3 hitPoint = transform.position - 主角_Anim.transform.position;
             Vector3 MyForward = 主角_Anim.transform.forward;
-            if (mytmep <= 擊中距離 && Vector3.Angle(hitPoint, MyForward) < 100)
+            if (distance <= 擊中距離 && Vector3.Angle(hitPoint, MyForward) < 100)
             {
                 // 被打一次 limits damage to one report per entry into range; it clears only when the
                 // target leaves range or the angle.
@@ -225,8 +225,7 @@ public class 攻擊判定Ver2 : NetworkBehaviour
     /// </summary>
     public override bool OnSerialize(NetworkWriter writer , bool forceAll)
     {
-        bool allDirtyBitsTmp = default(bool);
-        return allDirtyBitsTmp;
+        return false;
     }
 
     public override void OnDeserialize(NetworkReader reader , bool initialState)

@@ -11,7 +11,7 @@ public class 節奏系統_變小anim : MonoBehaviour {
     float nowTime;
     public bool OneCheck;
     public static float combo加成倍率 = 1f;
-    float RateDate;
+    float progress;
     public static bool 擊中開關;
     bool 是否擊中;
     public AudioClip 擊中;
@@ -44,7 +44,7 @@ public class 節奏系統_變小anim : MonoBehaviour {
         if(gos != null)
         {
             // Once inside the window the follow copy turns yellow instead of mirroring size.
-            if (RateDate > 400f - Rate - 容許值 && GetComponent<Image>().color != Color.yellow)
+            if (progress > 400f - Rate - 容許值 && GetComponent<Image>().color != Color.yellow)
             {
                 gos.GetComponent<Image>().color = Color.yellow;
             }
@@ -63,22 +63,22 @@ public class 節奏系統_變小anim : MonoBehaviour {
 
         // Inside the window (progress over 400 minus Rate minus 容許值, 300 with defaults Rate 50 and
         // tolerance 50) the ring freezes while the click wait timer still runs.
-        if(RateDate > 400f - Rate - 容許值)
+        if(progress > 400f - Rate - 容許值)
         {
             if(rootManager.主角comboAnim.GetFloat("comboClickWaitTime") <= 0)
             {
                 // Progress is 400 times elapsed over 最大長度, so the ring shrinks from 500 toward 100
                 // over the ring's length.
-                RateDate = 400f * (nowTime/最大長度) ;
+                progress = 400f * (nowTime/最大長度) ;
                 nowTime+=Time.deltaTime;
-                GetComponent<RectTransform>().sizeDelta = new Vector2 (500 - RateDate,500 - RateDate);
+                GetComponent<RectTransform>().sizeDelta = new Vector2 (500 - progress,500 - progress);
             }
         }
         else
         {
-            RateDate = 400f * (nowTime/最大長度) ;
+            progress = 400f * (nowTime/最大長度) ;
             nowTime+=Time.deltaTime;
-            GetComponent<RectTransform>().sizeDelta = new Vector2 (500 - RateDate,500 - RateDate);
+            GetComponent<RectTransform>().sizeDelta = new Vector2 (500 - progress,500 - progress);
         }
 
         if(Input.GetMouseButtonDown(0) || Input.GetButtonDown("Joy X"))
@@ -86,7 +86,7 @@ public class 節奏系統_變小anim : MonoBehaviour {
             // Accepts one click, and only while more than 0.1 s of the click window remains.
             if(!OneCheck && rootManager.主角comboAnim.GetFloat("comboClickWaitTime") > 0.1f)
             {
-                if(RateDate > 400f - Rate - 容許值)
+                if(progress > 400f - Rate - 容許值)
                 {
                     comboCKWaitSc.reset = true;
                     rootManager.主角comboAnim.SetFloat("comboClickWaitTime",0);

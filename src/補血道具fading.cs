@@ -25,8 +25,8 @@ public class 補血道具fading : MonoBehaviour {
 	}
 	void RenderModeChange(){
 		Material m = ren.material;
-		m.SetInt("_SrcBlend",  (int)1);
-		m.SetInt("_DstBlend",  (int)0);
+		m.SetInt("_SrcBlend",  1);
+		m.SetInt("_DstBlend",  0);
 		m.SetInt("_ZWrite", 1);
 		m.DisableKeyword("_ALPHATEST_ON");
 		m.DisableKeyword("_ALPHABLEND_ON");

@@ -108,7 +108,7 @@ public class 震動 : MonoBehaviour
     /// <summary>
     /// 晃晃一會兒
     /// </summary>
-    IEnumerator 晃晃(float detla, float time)
+    IEnumerator 晃晃(float delay, float time)
     {
         if (GetComponent<FollowTransform>())
         {
@@ -116,7 +116,7 @@ public class 震動 : MonoBehaviour
         }
         orgValue = transform.position + offsertSet;
         newValue = transform.position + offsertSet;
-        yield return new WaitForSeconds(detla);
+        yield return new WaitForSeconds(delay);
         晃晃中 = true;
         // Rumble runs slightly shorter than the shake, e.g. 2 s of shake gives about 1.82 s of
         // rumble.
