@@ -1,4 +1,4 @@
-// Scene 1's sound, music, lights and effects (issue 7): the battle music under the BGM player, the
+// Scene 1's sound, music, lights and effects: the battle music under the BGM player, the
 // sound sources the volume settings drive, the server's 2-D sound helper, street lamps and flares,
 // the skybox, the debug overlay with the scene's LOD objects, the cutscene camera, the editor set-up
 // objects.

@@ -1,4 +1,4 @@
-// Scene 1, the level (gaps.md §6): the GameUI canvas with the lobby (選角介面), the objects the
+// Scene 1, the level: the GameUI canvas with the lobby (選角介面), the objects the
 // scripts find by name, and the parts each area adds (the partial methods below, one file each).
 using System.Linq;
 using UnityEngine;

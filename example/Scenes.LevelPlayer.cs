@@ -1,4 +1,4 @@
-// The level's parts for the player (gaps.md §6): the rhythm ring of the combos, the skill HUD's slots,
+// The level's parts for the player: the rhythm ring of the combos, the skill HUD's slots,
 // the lock-on marker's animator, the head-up HP/MP bars the player's sync fills,
 // a fall trigger with its save point, a heal pickup and a water volume.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The monsters of the level (gaps.md §6 "Monster prefab"): the monster prefab, the wave spawners of
+// The monsters of the level: the monster prefab, the wave spawners of
 // each area (延遲新增物件), the area-3 shark held back by 惡鯊登場設定, the shark boss with its entrance
 // (BOSS登場, BossTrigger) and its summons (NetWorkPrefabSpawnManager prefabs 20..23), and the effect
 // pool (Call_特效池). Battle music (MajorityBattleBGMCtrl) belongs to the sound scene file.

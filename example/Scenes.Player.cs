@@ -1,4 +1,4 @@
-// The player prefab, as the network manager's playerPrefab (gaps.md §6 layout): P-root (tag Player)
+// The player prefab, as the network manager's playerPrefab: P-root (tag Player)
 // → 主角Camera, 攝影機追蹤_target, P-move (tag PlayerTarget, inactive until the match starts)
 // → P-body → P-anim (the player's Animator).
 using System.Linq;
@@ -81,7 +81,7 @@ public static partial class Scenes
         move.AddComponent<AudioListener>();
         move.SetActive(false);
 
-        // The parameters of the player's animator controller (gaps.md §6).
+        // The parameters of the player's animator controller.
         Animator animator = anim.GetComponent<Animator>();
         foreach (string f in new[] { "速度", "combo", "comboState", "comboClickWaitTime" })
             animator.AddParameter(f, AnimatorControllerParameterType.Float);

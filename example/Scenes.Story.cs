@@ -1,4 +1,4 @@
-// The level's story parts (gaps.md §6): the cutscene manager and its camera points, the subtitle
+// The level's story parts: the cutscene manager and its camera points, the subtitle
 // typewriter, the notice text, the mission panel, the area triggers, the barrier groups with their
 // investigation points, the tutorial barrier, the plaza barriers and the death/mission messages.
 // Built as the level scene holds them; the scripts find the rest by name and tag.
@@ -140,7 +140,7 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>A barrier group (gaps.md §6): the barrier (tagged 障壁點_Pn by its 障礙物Trigger) with the
+    /// <summary>A barrier group: the barrier (tagged 障壁點_Pn by its 障礙物Trigger) with the
     /// door Animator and the upper part, and its investigation point 調查君 with the puzzle panel.</summary>
     static GameObject BarrierGroup(int n, Vector3 at)
     {

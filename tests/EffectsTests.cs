@@ -1,4 +1,4 @@
-// Issue 7: sound and music, effects and camera feedback, the debug overlay and memory watchdog, pad
+// Sound and music, effects and camera feedback, the debug overlay and memory watchdog, pad
 // rumble and the editor set-up scripts, each run in the level scene (example/Scenes.Effects.cs) from
 // what the engine calls.
 using System;
@@ -329,9 +329,9 @@ public class EffectsTests
     {
         Scenes.StartMatch();
         Transform vines = GameObject.Find("場景/藤蔓群").transform;
-        var lengths = Enumerable.Range(0, vines.childCount).Select(i => vines.GetChild(i)).ToList();
-        Assert.All(lengths, v => { Assert.InRange(v.localScale.z, 0.4f, 1.2f); Assert.Equal(270f, v.localEulerAngles.x, 2); });
-        Assert.True(lengths.Select(v => v.localScale.z).Distinct().Count() > 1);
+        var strands = Enumerable.Range(0, vines.childCount).Select(i => vines.GetChild(i)).ToList();
+        Assert.All(strands, v => { Assert.InRange(v.localScale.z, 0.4f, 1.2f); Assert.Equal(270f, v.localEulerAngles.x, 2); });
+        Assert.True(strands.Select(v => v.localScale.z).Distinct().Count() > 1);
 
         Assert.Null(GameObject.Find("場景/Water4AdvancedReflectionCamera_Main Camera"));
         Scenes.Obj(null, "Water4AdvancedReflectionCamera_Cam2");   // the water makes another one

@@ -1,4 +1,4 @@
-// Issue 6: the menu, the settings, online play, the lobby and leaving the game, each run from what
+// The menu, the settings, online play, the lobby and leaving the game, each run from what
 // the engine calls (Start, Update, a button's onClick, the EventTrigger's pointer callbacks) in the
 // example's menu (scene 0) and level (scene 1).
 using System.Linq;
@@ -39,7 +39,7 @@ public class MenuTests
         Scenes.Click(GameObject.Find(Menu + "連線模式/子UI_2_輸入IP/確定"));
     }
 
-    // ---- 1. title and main menu ----
+    // ---- title and main menu ----
     [Fact]
     public void TitlePassesOnAKeyAfterTwoSecondsAndMenuButtonsLatchOnePerGroup()
     {
@@ -105,7 +105,7 @@ public class MenuTests
         Assert.Empty(EngineHost.Errors);
     }
 
-    // ---- 2. settings ----
+    // ---- settings ----
     [Fact]
     public void SettingsSaveAndApplyResolutionVolumesAndSensitivities()
     {
@@ -171,7 +171,7 @@ public class MenuTests
         Assert.Empty(EngineHost.Errors);
     }
 
-    // ---- 3. online play ----
+    // ---- online play ----
     [Fact]
     public void WaitingForAPlayerHostsOnPort7777AndTheLobbyShowsTheHost()
     {
@@ -259,7 +259,7 @@ public class MenuTests
         Assert.Empty(EngineHost.Errors);
     }
 
-    // ---- 4. lobby ----
+    // ---- lobby ----
     [Fact]
     public void ReadyInTheLobbyStartsTheSinglePlayerMatch()
     {
@@ -336,7 +336,7 @@ public class MenuTests
         Assert.Empty(EngineHost.Errors);
     }
 
-    // ---- 5. leaving ----
+    // ---- leaving ----
     [Fact]
     public void LeavingFromThePauseMenuStopsTheHostAndTheMenuWorksAgain()
     {

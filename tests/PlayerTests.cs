@@ -1,4 +1,4 @@
-// The player's jobs (issue 3), each run through the player prefab and the level scene as the program
+// The player's jobs, each run through the player prefab and the level scene as the program
 // builds them. The animator has no state graph here: where the game's animator controller would enter
 // a state, the test enters it with the behaviours the controller holds (EngineHost.EnterState).
 using System;
@@ -22,7 +22,7 @@ public class PlayerTests
 
     static Image Hp(遊戲初始化 p) { return p.Charmov.transform.FindChild("Cav主角UI相關/HP About/HP").GetComponent<Image>(); }
 
-    // Job 1: walk and run from the movement input (主角_Animator raises 速度), roll, jump and double
+    // Walk and run from the movement input (主角_Animator raises 速度), roll, jump and double
     // jump, mouse orbit and scroll zoom of the follow camera, W toggling auto-follow with its marker.
     [Fact]
     public void MovementInputWalksJumpsRollsAndSteersTheCamera()
@@ -84,7 +84,7 @@ public class PlayerTests
         Assert.False(marker.GetComponent<Animator>().GetBool("SW"));
         Assert.Empty(EngineHost.Errors);
     }
-    // Job 2: the attack press draws the blade; in an attack state each press adds one to "combo"
+    // The attack press draws the blade; in an attack state each press adds one to "combo"
     // once; the click window and the rhythm ring reward a press in time; a step's effects play.
     [Fact]
     public void AttackPressesDrawTheBladeCountCombosAndPlayTheStepEffects()
@@ -182,7 +182,7 @@ public class PlayerTests
         }
         finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
     }
-    // Job 3: skill 2 charges one level each half second while held (sound, effect 5 at the shadow,
+    // Skill 2 charges one level each half second while held (sound, effect 5 at the shadow,
     // the charge circle at the new rate); gun mode on the weapon; SetSkilUI drives the skill HUD.
     [Fact]
     public void SkillStatesChargeSwitchGunModeAndUpdateTheSkillHud()
@@ -238,7 +238,7 @@ public class PlayerTests
         EngineHost.StepSeconds(0.25f);
     }
 
-    // Job 4: a hit lowers the HP bar (the head-up bar follows), with the hit camera blur; the heal
+    // A hit lowers the HP bar (the head-up bar follows), with the hit camera blur; the heal
     // pickup adds HP; a fall puts the player back at the save point; at no
     // HP the player dies and WaitRelifeTimer counts down and refills the bars.
     [Fact]
@@ -285,7 +285,7 @@ public class PlayerTests
         Assert.False(anim.GetBool("死亡ing") || anim.GetBool("死亡等待起身"));
         Assert.Empty(EngineHost.Errors);
     }
-    // Job 5: Cancel opens the exit menu (GameStartSetting): pause flag, free cursor, CursorCtrl on,
+    // Cancel opens the exit menu (GameStartSetting): pause flag, free cursor, CursorCtrl on,
     // the player stands still; Cancel again closes it and locks the cursor.
     [Fact]
     public void CancelPausesAndResumesTheGame()
@@ -322,7 +322,7 @@ public class PlayerTests
         Assert.Empty(EngineHost.Errors);
     }
 
-    // Job 6: only the local player's animator is tagged PlayerAnimator (a joining player's copy is
+    // Only the local player's animator is tagged PlayerAnimator (a joining player's copy is
     // not, and its CharMove stays off).
     [Fact]
     public void OnlyTheLocalPlayerIsTagged()

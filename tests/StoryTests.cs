@@ -1,4 +1,4 @@
-// The story's jobs (issue 5) on the level scene: the opening dialogue, the plaza cutscene, area
+// The story's jobs on the level scene: the opening dialogue, the plaza cutscene, area
 // progression with the story mission, the barriers and the investigation puzzle.
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
-// Tests of the plain slips of gaps.md §7: each runs the job the slip broke and fails on the code as
-// first written. Each builds the few objects its job needs through the project's own classes.
+// Tests of parts of the level that each run on their own: the subtitle typewriter, the street lamp
+// LOD, the local volume fade, the tea house build change and the investigation puzzle. Each builds
+// the few objects its job needs through the project's own classes.
 using System;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-public class SlipTests
+public class LevelPartsTests
 {
     /// <summary>The engine errors raised in one class (other parts of the level may log their own).</summary>
     static string[] ErrorsOf(string type) { return EngineHost.Errors.Where(e => e.Contains(type)).ToArray(); }
@@ -26,17 +27,17 @@ public class SlipTests
     {
         Resources.Load<TextAsset>("劇情腳本");   // settles the resources root
         string real = EngineHost.ResourcesRoot;
-        string root = Path.Combine(Path.GetTempPath(), "slip-resources-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+        string root = Path.Combine(Path.GetTempPath(), "level-resources-" + System.Diagnostics.Process.GetCurrentProcess().Id);
         foreach (string f in Directory.GetFiles(real, "*", SearchOption.AllDirectories))
         {
             string to = Path.Combine(root, f.Substring(real.Length + 1));
             Directory.CreateDirectory(Path.GetDirectoryName(to));
             File.Copy(f, to, true);
         }
-        string script = Path.Combine(root, "劇情腳本", "9_slips.txt");
+        string script = Path.Combine(root, "劇情腳本", "9_lines.txt");
         File.WriteAllText(script, PlainLine + "\n" + ColourPauseLine + "\n" + ColourFirstLine + "\n");
         scriptId = Directory.GetFiles(Path.GetDirectoryName(script)).Select(Path.GetFileName)
-            .OrderBy(n => n, StringComparer.Ordinal).ToList().IndexOf("9_slips.txt");
+            .OrderBy(n => n, StringComparer.Ordinal).ToList().IndexOf("9_lines.txt");
 
         bool skip = 遊戲初始化.略過劇情st;
         遊戲初始化.略過劇情st = true;   // else the opening dialogue types on the same typewriter
@@ -216,7 +217,7 @@ public class SlipTests
 
     // ---- investigation puzzle (開始解謎) ----
 
-    /// <summary>An investigation point as gaps.md §6 lays it out (barrier group → 調查君 → 開始解謎, FollowTag)
+    /// <summary>An investigation point as the level scene lays it out (barrier group → 調查君 → 開始解謎, FollowTag)
     /// and an investigating player whose Player_Sync_障壁 relays the step.</summary>
     static 開始解謎 BuildPuzzle()
     {
